@@ -1,0 +1,40 @@
+/** This is an automatically generated class by FairyGUI. Please do not modify it. **/
+
+using FairyGUI;
+using FairyGUI.Utils;
+
+namespace EducationUI
+{
+	/// <summary>
+	/// Same layout as SheepNode1 under its own URL.
+	/// </summary>
+	public class SheepNode3 : GComponent
+	{
+		public Controller status;
+		public GMovieClip cutAni;
+		public GMovieClip growAni1;
+		public GMovieClip growAni2;
+		public GMovieClip holdAni;
+		public GMovieClip dropAni;
+
+		public const string URL = "ui://i5c3g3lsmlqotadj28";
+
+		public static SheepNode3 CreateInstance()
+		{
+			return (SheepNode3)UIPackage.CreateObject("EducationUI", "SheepNode3");
+		}
+
+		public override void ConstructFromXML(XML xml)
+		{
+			base.ConstructFromXML(xml);
+
+			// The five clips must stay at indices 0 to 4 in this order.
+			status = GetControllerAt(0);
+			cutAni = (GMovieClip)GetChildAt(0);
+			growAni1 = (GMovieClip)GetChildAt(1);
+			growAni2 = (GMovieClip)GetChildAt(2);
+			holdAni = (GMovieClip)GetChildAt(3);
+			dropAni = (GMovieClip)GetChildAt(4);
+		}
+	}
+}
