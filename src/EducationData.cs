@@ -440,7 +440,7 @@ public class EducationData
 		double reward = 0;
 		foreach (var buoyData in buoyDatas)
 		{
-			if (buoyData.status == BuoyData.Status.Unlock)
+			if (buoyData.status == BuoyStatus.Unlock)
 			{
 				reward += buoyData.speed;
 			}
@@ -486,11 +486,11 @@ public class EducationData
 	
 	public List<BuoyData> showBuoyDatas =>
 		DataHandler<BuoyDataHandler>.Instance.buoyDataList.FindAll(x =>
-			x.status == BuoyData.Status.Unlock || x.status == BuoyData.Status.Unlocking);
+			x.status == BuoyStatus.Unlock || x.status == BuoyStatus.Unlocking);
 	
 	public List<BuoyData> unlockBuoyDatas =>
 		DataHandler<BuoyDataHandler>.Instance.buoyDataList.FindAll(x =>
-			x.status == BuoyData.Status.Unlock);
+			x.status == BuoyStatus.Unlock);
 
 	private Dictionary<int, BuoyUIData> _buoyUIDatas;
 
@@ -516,7 +516,7 @@ public class EducationData
 		for (int i = 0; i < length; i++)
 		{
 			BuoyData buoyData = buoyDatas[i];
-			if (buoyData.status == BuoyData.Status.Lock)
+			if (buoyData.status == BuoyStatus.Lock)
 			{
 				int unlockIndex = i - 1;
 				if (unlockIndex <= -1)
@@ -525,9 +525,9 @@ public class EducationData
 				}
 
 				BuoyData preBuoyData = buoyDatas[unlockIndex];
-				if (preBuoyData.status == BuoyData.Status.Unlock)
+				if (preBuoyData.status == BuoyStatus.Unlock)
 				{
-					buoyData.status = BuoyData.Status.Unlocking;
+					buoyData.status = BuoyStatus.Unlocking;
 				}
 			}
 		}
@@ -555,11 +555,11 @@ public class EducationData
 	/// </summary>
 	public void upgradeBuoy(BuoyData data)
 	{
-		if (data.status == BuoyData.Status.Unlocking)
+		if (data.status == BuoyStatus.Unlocking)
 		{
 			unlockBuoy(data);
 		}
-		else if (data.status == BuoyData.Status.Unlock)
+		else if (data.status == BuoyStatus.Unlock)
 		{
 			data.upgradeLevel();
 			upgradeBuoyEvent(data);

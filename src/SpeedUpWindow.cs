@@ -50,7 +50,7 @@ public class SpeedupWindow : PopupWindow<SpeedupUI.SpeedupMainNode>
         }
     }
 
-    private void reloadAdBtnStatus(NotificationCenter.NotificationMessage msg = null)
+    private void reloadAdBtnStatus(GameLib.NotificationCenter.NotificationMessage msg = null)
     {
         // The configured duration is in seconds and is truncated to whole minutes: 90 s shows
         // "1MIN BOOST!".

@@ -1,3 +1,4 @@
+using FairyGUI;
 using UnityEngine;
 
 namespace ComingSoonUI

@@ -7,7 +7,6 @@ namespace CommonUI
         ConfirmBtn,
         NoBtn 
     }
-    public delegate void AlertWindowOkEvent();
 
     /// <summary>
     /// Alert with ok only, ok and cancel, or no buttons; each callback runs at most once.

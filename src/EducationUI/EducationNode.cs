@@ -39,7 +39,7 @@ namespace EducationUI
 		{
 			switch (type)
 			{
-				case AdsType.Rewarded:
+				case AdsType.RewardVideo:
 				{
 					showNoticeInformationNodeByErrorCode(ServerErrorCode.ADS_NOT_PLAY);
 					break;
@@ -771,7 +771,7 @@ namespace EducationUI
 		/// </summary>
 		public void showNoticeInformationNodeByErrorCode(ServerErrorCode errorCode, bool post = false)
 		{
-			if (errorCode == ServerErrorCode.SUCCEED)
+			if (errorCode == ServerErrorCode.NO_ERROR)
 			{
 				return;
 			}

@@ -302,7 +302,7 @@ public partial class TopNode : GComponent
     {
         switch (type)
         {
-            case AdsType.RewardVideoedAd:
+            case AdsType.RewardVideo:
                 updateOutputPropNodeView();
                 break;
             default:

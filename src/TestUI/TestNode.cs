@@ -270,12 +270,12 @@ namespace TestUI {
         }
         
         /// <summary>
-        /// Calls unlockBuoy only for buoys whose status is Complete or CompleteRedemption.
+        /// Calls unlockBuoy for every buoy not yet unlocked (status Lock or Unlocking).
         /// </summary>
         private void testunlockAllBuoy() {
             BuoyData[] buoyDatas = EducationNode.Instance.mainData.buoyDatas;
             foreach (var item in buoyDatas) {
-                if (item.status == BuoyStatus.Complete || item.status == BuoyStatus.CompleteRedemption) {
+                if (item.status == BuoyStatus.Lock || item.status == BuoyStatus.Unlocking) {
                     EducationNode.Instance.mainData.unlockBuoy(item);
                 }
             }
