@@ -1,4 +1,3 @@
-using GameLib.Analytics;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Rennevo.Cookstar;
 
 /// <summary>
 /// Upgrade curves for the fish feature, read once from configuration; every property is set only by

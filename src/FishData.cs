@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Rennevo.Cookstar;
 
 /// <summary>
 /// Per-player fish state: the two levels come from the server, the derived values are recomputed

@@ -1,4 +1,3 @@
-using Rennevo.Cookstar;
 
 public class FishUIData
 {

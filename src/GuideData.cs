@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Rennevo.Cookstar;
 using GameLib.NotificationCenter;
 using DG.Tweening;
 using GameLib;

@@ -2,7 +2,6 @@ using DG.Tweening;
 using FairyGUI;
 using GameLib;
 using GameLib.NotificationCenter;
-using Rennevo.Cookstar;
 
 /// <summary>
 /// Base step. UpdateStatus moves it one state per frame: Start, then Prepare, Process, and on

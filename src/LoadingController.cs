@@ -1,9 +1,7 @@
 using FairyGUI;
-using FairyGUIPlus.Utils;
 using GameLib.NotificationCenter;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 /// <summary>
 /// Runs the loading scene: sets input, frame rate, font and UI options, then shows the loading

@@ -2,7 +2,6 @@ using CommonUI;
 using GameLib;
 using GameSDK;
 using UnityEngine;
-using cn.torbeza.garlalio;
 
 /// <summary>
 /// Boost popup: the left button grants the ad boost (directly when ads are removed, otherwise after

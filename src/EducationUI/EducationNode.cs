@@ -7,7 +7,6 @@ using Spine.Unity;
 using Spine;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.UI;
 using UnityEngine.Purchasing;
 using GameLib.NotificationCenter;
 using GamePurchasing;

@@ -1,4 +1,3 @@
-using EduPartitionPage;
 using EducationUI;
 using FairyGUI;
 using FairyGUI.Utils;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BigInteger;
 using EducationUI;
 using FairyGUI;
 using FairyGUI.Utils;
