@@ -2,6 +2,7 @@ using DG.Tweening;
 using FairyGUI;
 using GameLib;
 using GameLib.NotificationCenter;
+using GuideLayer = GuideUI.GuideNodeLayer;
 
 /// <summary>
 /// Base step. UpdateStatus moves it one state per frame: Start, then Prepare, Process, and on

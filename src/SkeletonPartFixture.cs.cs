@@ -158,24 +158,24 @@ public class SkeletonPartFixture
 
         if (checkName.equals(baseName))
         {
-            return Lowercase.Body;
+            return "body";
         }
         var bodyName = "images/" + baseName;
         if (checkName.equals(bodyName))
         {
-            return Lowercase.Body;
+            return "body";
         }
 
         var otherName = "images/" + baseName + "Useless";
         if (checkName.equals(otherName))
         {
-            return Lowercase.Other;
+            return "other";
         }
 
         var otherName1 = baseName + "Useless";
         if (checkName.equals(otherName1))
         {
-            return Lowercase.Other;
+            return "other";
         }
         return null;
     }

@@ -104,6 +104,11 @@ namespace UnityEngine {
         public bool enabled { get; set; } = true;
     }
 
+    /// <summary>Draws a mesh (nothing is drawn): keeps its sorting layer.</summary>
+    public class MeshRenderer : Renderer {
+        public string sortingLayerName { get; set; } = "Default";
+    }
+
     /// <summary>A trail behind a moving object (nothing is drawn).</summary>
     public class TrailRenderer : Renderer {
     }

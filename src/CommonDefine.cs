@@ -1,0 +1,7 @@
+/// <summary>
+/// Shared audio ids.
+/// </summary>
+public static class CommonDefine
+{
+    public const string ShopBGMSFX = "ShopBGMSFX";
+}

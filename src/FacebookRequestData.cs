@@ -1,0 +1,6 @@
+/// <summary>
+/// A Facebook app request, handed to OnFacebookAppRequestResult.
+/// </summary>
+public class FacebookRequestData
+{
+}
