@@ -14,6 +14,7 @@ public static class Program {
 
     public static int Main(string[] args) {
         Console.OutputEncoding = new UTF8Encoding(false);
+        GameServer.LocalGameServer.Start();
         Scenes.Register();
         EngineLoop.Start();
         EngineLoop.Step(FrameTime);
@@ -35,6 +36,7 @@ public static class Program {
             EngineLoop.Step(FrameTime);
         }
         EngineLoop.Quit();
+        GameServer.LocalGameServer.Stop();
         return 0;
     }
 

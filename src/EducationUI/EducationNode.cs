@@ -1101,6 +1101,21 @@ namespace EducationUI
 		}
 		void progressUpdate(float dt)
 		{
+			// The running guide's step moves every frame; pending guides are checked in Order while
+			// none runs and no popup shows.
+			GuideDataHandler guideHandler = DataHandler<GuideDataHandler>.Instance;
+			guideHandler.UpdateGuideStepStatus();
+			foreach (GuideData guideData in guideHandler.GuideDataList.ToArray)
+			{
+				if (guideHandler.IsGuiding || GRoot.inst.hasModalWindow)
+				{
+					break;
+				}
+				if (!guideData.Complete)
+				{
+					guideHandler.CheckGuideTrigger(guideData);
+				}
+			}
         }
         void stopUpdate(float dt)
         {
