@@ -173,8 +173,9 @@ public class EducationData
 	#endregion
 
 	/// <summary>
-	/// On regaining focus boost expiry is re-evaluated and offline rewards may pop up; on losing
-	/// focus all pending module saves are flushed at once, since the app may not return.
+	/// On regaining focus boost expiry is re-evaluated and the time away is counted, so offline
+	/// rewards may pop up; on losing focus all pending module saves are flushed at once and the
+	/// time of leaving is stamped, since the app may not return.
 	/// </summary>
 	void OnApplicationFocus(bool focusStatus)
 	{
@@ -183,11 +184,13 @@ public class EducationData
 		refreshResourceExpireTime(focusStatus);
 		if (focusStatus)
 		{
+			DataHandler<EventDataHandler>.Instance.updateOfflineDuration(currentEventData);
 			checkPopup();
 		}
 		else
 		{
 			lateUpdateCacheData(0);
+			DataHandler<EventDataHandler>.Instance.updateLastOfflineTime(currentEventData);
 		}
 
 		if (!focusStatus && SingletonData<NotificationManager>.Instance.GetNotificationsAllowed())
@@ -271,7 +274,8 @@ public class EducationData
 	public AdPropConfig addGoldConfog => DataHandler<AdPropDataHandler>.Instance.adPropConfig.addGoldConfig;
 
 	/// <summary>
-	/// Only the speedup prop gets UI data; addGoldUIData stays unassigned here.
+	/// The speedup and add-gold props get UI data; the output prop has none (its button follows
+	/// the ad network).
 	/// </summary>
 	private void startAdProp()
 	{
@@ -283,6 +287,12 @@ public class EducationData
 		speedupUIData.disappearAdPropEvent += disappearAdPropEvent;
 		_adPropUIDatas.Add(speedupUIData);
 		this.speedupUIData = speedupUIData;
+
+		addGoldUIData = new AdPropUIData();
+		addGoldUIData.startAdProp(addGoldConfog, this);
+		addGoldUIData.prepareAppearAdProp += prepareAppearAdPropEvent;
+		addGoldUIData.disappearAdPropEvent += disappearAdPropEvent;
+		_adPropUIDatas.Add(addGoldUIData);
 	}
 	
 	private void stopAdProp()

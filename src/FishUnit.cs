@@ -114,13 +114,12 @@ public class FishUnit : UnitNode
     }
 
     /// <summary>
-    /// FishConfig.moveSpeed is in meters (a fifth of EducationNode's width) a second; the sheep
-    /// turns round at either end of the field.
+    /// FishConfig.moveSpeed is in UI units a second (at 120 a sheep crosses the 600 wide field in 5 s);
+    /// the sheep turns round at either end of the field.
     /// </summary>
     void walk(float dt)
     {
-        float speed = unitMgr.mainData.fishConfig.moveSpeed * unitMgr.mainNode.meter;
-        float x = node.x + _direction * speed * dt;
+        float x = node.x + _direction * unitMgr.mainData.fishConfig.moveSpeed * dt;
         if (x <= unitMgr.fieldLeft)
         {
             x = unitMgr.fieldLeft;

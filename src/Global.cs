@@ -79,6 +79,23 @@ public class Global : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Adds or removes the FPS overlay when CommonConfig.canShowFPS changes (GAME_SHOW_FPS, the
+    /// test menu's switch).
+    /// </summary>
+    private void Update()
+    {
+        FPSDisplay fpsDisplay = GetComponent<FPSDisplay>();
+        if (CommonConfig.canShowFPS && fpsDisplay == null)
+        {
+            gameObject.AddComponent<FPSDisplay>();
+        }
+        else if (!CommonConfig.canShowFPS && fpsDisplay != null)
+        {
+            Destroy(fpsDisplay);
+        }
+    }
+
     private void OnApplicationFocus(bool focusStatus)
     {
         if (OnFocus != null)
@@ -87,12 +104,25 @@ public class Global : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A paused application has no focus either, so the focus listeners (saves, the offline
+    /// stamp) hear of it as they do on a phone, where pausing follows losing focus.
+    /// </summary>
     private void OnApplicationPause(bool pauseStatus)
     {
         if (OnPause != null)
         {
             OnPause(pauseStatus);
         }
+        OnApplicationFocus(!pauseStatus);
+    }
+
+    /// <summary>
+    /// Quitting loses the focus for good.
+    /// </summary>
+    private void OnApplicationQuit()
+    {
+        OnApplicationFocus(false);
     }
 
     #region Scene

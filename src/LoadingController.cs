@@ -41,6 +41,7 @@ public class LoadingController : MonoBehaviour {
     void InitLoading() {
         Common.PropertyTestLog("Profile LoadingController InitLoading ");
         // Bindings must be registered before a LoadingWindow can be created.
+        CustomLoaderBinder.BindAll();
         LoadingUI.LoadingUIBinder.BindAll();
         LoadingWindow window = new LoadingWindow();
         window.Show();

@@ -57,13 +57,19 @@ public class SettingManager : SingletonData<SettingManager>
     }
 
     /// <summary>
-    /// Called as the game scene loads: reads the current scene name and counts the load.
+    /// Called as the game scene loads: reads the current scene name, counts the load and reloads
+    /// the per-scene configs and player data (e.g. "event1_fish") for that scene.
     /// </summary>
     public void ReloadCurrentSceneData()
     {
         firstLogin = _sceneLoadCount == 0;
         _sceneLoadCount++;
         currentSceneName = StoredSceneName();
+        foreach (IDataHandler handler in ConfigHandler<ModuleManager>.Instance.moduleDatas.Values)
+        {
+            handler.ReloadConfigByPrefix();
+            handler.ReloadUserDataByPrefix();
+        }
     }
 
     /// <summary>
@@ -137,7 +143,6 @@ public class SettingManager : SingletonData<SettingManager>
     /// </summary>
     private static void BindAll()
     {
-        CustomLoaderBinder.BindAll();
         CommonUI.CommonUIBinder.BindAll();
         ButtonUI.ButtonUIBinder.BindAll();
         NetworkLoadingUI.NetworkLoadingUIBinder.BindAll();

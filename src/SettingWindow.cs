@@ -85,7 +85,6 @@ public class SettingWindow : PopupWindow<SettingUI.SettingMainNode>
         mainNode.adapterNode.mainNode.userNameNode.userNameLabel.inputTextField.onSubmit.Add(onSubmitEvent);
         mainNode.adapterNode.mainNode.userNameNode.userNameLabel.onFocusOut.Add(onFocusOutEvent);
 
-        mainNode.adapterNode.mainNode.userNameNode.visible = false;
         // The "android" page set just below always overrides this one, so the settings view ends
         // on the "android" page.
         mainNode.adapterNode.mainNode.status.selectedPage = "ios";
@@ -201,7 +200,7 @@ public class SettingWindow : PopupWindow<SettingUI.SettingMainNode>
 
         Global.Instance.CreateGuideLayerNode();
 
-        SingletonData<PopupManager>.Instance.ReloadEducationScene("main");
+        SingletonData<PopupManager>.Instance.ReloadEducationScene(SingletonData<SettingManager>.Instance.currentSceneName);
     }
 
     private void MusicBtnEvent()

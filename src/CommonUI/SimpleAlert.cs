@@ -135,10 +135,10 @@ namespace CommonUI
 
         private void OkEvent()
         {
+            // Ok is not a cancel: the closing below must not fire the cancel callback.
+            _cancelEvent = null;
             if (!stayAfterConfirmEvent)
             {
-                // Closing runs CloseWindowDoEvent, which fires the cancel callback if it is still
-                // set, before okEvent.
                 this.CloseBtnEvent();
             }
             

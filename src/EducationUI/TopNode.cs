@@ -163,7 +163,7 @@ namespace EducationUI
             {
                 // Once gourmetStayDelay drops below zero, a one-shot timer ends the prop 2 seconds
                 // later.
-                float time = mainData.speedupUIData.gourmetStayDelay;
+                float time = mainData.addGoldUIData.gourmetStayDelay;
                 if (time < 0)
                 {
                     Timers.inst.Add(2, 1, addGoldLeaveAni);
@@ -177,7 +177,7 @@ namespace EducationUI
 
         void addGoldLeaveAni(object param = null)
         {
-            mainData.speedupUIData.setAdPropOverStatus();
+            mainData.addGoldUIData.setAdPropOverStatus();
         }
 
         public override void ConstructFromResource()

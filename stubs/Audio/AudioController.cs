@@ -57,6 +57,7 @@ public static class AudioController {
 
     public static void MuteSound(bool mute) {
         soundMuted = mute;
+        Debug.Log(mute ? "sfx: muted" : "sfx: on");
     }
 
     /// <summary>Back to the start state (stand-in driver, for tests).</summary>

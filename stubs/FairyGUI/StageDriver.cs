@@ -31,7 +31,8 @@ namespace FairyGUI {
         /// <summary>
         /// The visible tree below GRoot, one object a line, two spaces of indent a level:
         /// <c>name [Kind] text="..." title="..." url="..." value=N/MAX ctrl:name=page alpha=0</c>
-        /// (only the fields that are set). Hidden objects and their children are left out.
+        /// (only the fields that are set). Hidden objects and their children are left out. The
+        /// labels drawn by OnGUI in the last frame follow, one a line: <c>GUI [Label] text="..."</c>.
         /// </summary>
         public static string Dump() {
             var sb = new StringBuilder();
@@ -40,6 +41,9 @@ namespace FairyGUI {
                 foreach (GObject child in r.GetChildren()) {
                     DumpObject(child, 0, sb);
                 }
+            }
+            foreach (string label in GUI.lastLabels) {
+                sb.Append("GUI [Label] text=").Append(Quote(label)).Append('\n');
             }
             return sb.ToString();
         }

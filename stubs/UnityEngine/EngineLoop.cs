@@ -28,6 +28,7 @@ namespace UnityEngine {
         private static int batchDepth;
         private static int sceneHandles;
         private static bool creatingTemplate;
+        private static bool paused;
         private static Scene activeScene;
 
         internal static readonly Scene DontDestroyOnLoadScene = new Scene("DontDestroyOnLoad", -1, -1);
@@ -71,8 +72,15 @@ namespace UnityEngine {
             LoadSceneNow(0);
         }
 
-        /// <summary>Runs one frame of deltaTime seconds.</summary>
+        /// <summary>
+        /// Runs one frame of deltaTime seconds; none while the application is paused or has lost
+        /// focus, as the player does not run in the background (runInBackground off, the default
+        /// that the game keeps).
+        /// </summary>
         public static void Step(float deltaTime) {
+            if (paused || !Application.isFocused) {
+                return;
+            }
             Time.BeginFrame(deltaTime);
 
             foreach (MonoBehaviour mb in Behaviours()) {
@@ -150,6 +158,7 @@ namespace UnityEngine {
 
         /// <summary>Sends OnApplicationPause(pause) to every live MonoBehaviour.</summary>
         public static void SetPause(bool pause) {
+            paused = pause;
             Broadcast("OnApplicationPause", pause);
         }
 
@@ -172,6 +181,7 @@ namespace UnityEngine {
             batchAwake.Clear();
             batchDepth = 0;
             creatingTemplate = false;
+            paused = false;
             activeScene = default(Scene);
             onUpdate = null;
             SceneManager.ClearEvents();
