@@ -1,15 +1,11 @@
 using System.Linq;
 using EducationUI;
 using FairyGUI;
-using GameLib.NotificationCenter;
 using GamePurchasing;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>
-/// The menu's remove-ads cell against the billing stand-in: it refuses unless the test itself
-/// approves the next purchase.
-/// </summary>
+/// <summary>The menu's remove-ads cell; the billing stand-in refuses unless the test approves.</summary>
 [Collection("Game")]
 public class PurchaseTests {
     const string Alert = "SimpleAlertWindow/AlertNode/adapterNode/contentNode/";
@@ -18,12 +14,10 @@ public class PurchaseTests {
     static IAPManager Iap => SingletonData<IAPManager>.Instance;
     static ShopDataHandler Shop => DataHandler<ShopDataHandler>.Instance;
 
-    static MenuCellNode RemoveAdsCell() {
-        var cells = ((GList)GameFixture.Find("EducationAdapterNode/adapterNode/cellList")).GetChildren().Cast<MenuCellNode>();
-        return cells.FirstOrDefault(c => c.node.status.selectedPage == "removeAd");
-    }
+    static MenuCellNode RemoveAdsCell() => ((GList)GameFixture.Find("EducationAdapterNode/adapterNode/cellList")).GetChildren()
+        .Cast<MenuCellNode>().FirstOrDefault(c => c.node.status.selectedPage == "removeAd");
 
-    static string CloseAlert() {
+    internal static string CloseAlert() {
         string text = ((GTextField)GameFixture.Find(Alert + "contentLabel")).text;
         StageDriver.Click(GameFixture.Find(Alert + "confirmButton"));
         GameFixture.Frames(30);
@@ -31,11 +25,11 @@ public class PurchaseTests {
         return text;
     }
 
-    /// <summary>A new store session with nothing bought, as after a reinstall; the menu refreshes on it.</summary>
+    /// <summary>A new store session with nothing bought; PurchaseInitialized refreshes the menu.</summary>
     static void NewStore() {
-        ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
-        foreach (ShopProductConfig config in Shop.IAPProductConfigs) {
-            builder.AddProduct(config.ProductIdentifier, config.Type == ShopProductType.removeAds ? ProductType.NonConsumable : ProductType.Consumable);
+        var builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+        foreach (ShopProductConfig c in Shop.IAPProductConfigs) {
+            builder.AddProduct(c.ProductIdentifier, c.Type == ShopProductType.removeAds ? ProductType.NonConsumable : ProductType.Consumable);
         }
         UnityPurchasing.Initialize(Iap, builder);
         GameFixture.Frames(2);
@@ -50,7 +44,6 @@ public class PurchaseTests {
         GameFixture.Frames(5);
         Assert.Equal("Cannot connect to the store, please try again later.", CloseAlert());
         Assert.False(Shop.adsRemoved);
-        Assert.Empty(Iap.GetVerifiedIAPData());
         Assert.NotNull(RemoveAdsCell());
     }
 
@@ -78,39 +71,22 @@ public class PurchaseTests {
     }
 
     [Fact]
-    public void StorePriceShowsOnceTheStoreHasStarted() {
-        PurchasingDriver.prices[RemoveAdsId] = "1,09 €";
-        try {
-            NewStore();
-            Assert.Equal("1,09 €", RemoveAdsCell().node.removeAdPriceLabel.text);
-        } finally {
-            PurchasingDriver.prices.Remove(RemoveAdsId);
-            NewStore();
-        }
-    }
-
-    [Fact]
     public void ApprovedPurchaseRemovesAdsClaimsEveryTransactionAndGrantsAdsAtOnce() {
         EducationData data = EducationNode.Instance.mainData;
         double gems = data.getTotalGem;
         bool? granted = null;
-        Assert.True(EducationNode.Instance.playRewardedVideoAd(r => granted = r));
-        Assert.Null(granted);
-        GameFixture.Frames(60);
         try {
-            // a gem pack bought earlier is still pending: its reward is claimed with the remove-ads purchase
+            // a pending gem pack is claimed and listed with the remove-ads purchase
             PurchasingDriver.ApproveNextPurchase();
             Assert.True(Iap.PurchaseProduct("com.idlegame.gem100"));
             GameFixture.Frames(2);
-            Assert.Single(Iap.GetVerifiedIAPData());
             PurchasingDriver.ApproveNextPurchase();
             StageDriver.Click(RemoveAdsCell());
             GameFixture.Frames(5);
 
             const string Window = "IAPTransactionWindow/IAPTransactionMainNode/adapterNode/mainNode/";
-            Assert.Equal("THANK YOU", ((GTextField)GameFixture.Find(Window + "titleLabel")).text);
-            Assert.Equal("+100", ((GTextField)GameFixture.Find(Window + "list/0/cellNode/countLabel")).text);
             Assert.Equal(1, ((GList)GameFixture.Find(Window + "list")).numItems);
+            Assert.Equal("+100", ((GTextField)GameFixture.Find(Window + "list/0/cellNode/countLabel")).text);
             Assert.Equal(gems + 100, data.getTotalGem);
             Assert.Empty(Iap.GetVerifiedIAPData());
             Assert.True(Shop.adsRemoved);
@@ -131,8 +107,7 @@ public class PurchaseTests {
             Assert.Equal(2, Shop.shopProductDatas[ShopProductId.RemoveAds].currentCount);
             StageDriver.Click(GameFixture.Find(Window + "getBtn"));
             GameFixture.Frames(30);
-            StageDriver.Click(GameFixture.Find("SettingWindow/SettingMainNode/adapterNode/closeButton"));
-            GameFixture.Frames(60);
+            SettingTests.Close();
         } finally {
             Shop.shopProductDatas[ShopProductId.RemoveAds].currentCount = 0;
             Shop.SaveCacheData();

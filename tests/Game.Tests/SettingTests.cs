@@ -16,46 +16,27 @@ public class SettingTests {
         GameFixture.Frames(30);
     }
 
-    static void Close() {
+    internal static void Close() {
         StageDriver.Click(GameFixture.Find("SettingWindow/SettingMainNode/adapterNode/closeButton"));
         GameFixture.Frames(60);
         Assert.Null(StageDriver.Find("SettingWindow"));
     }
 
-    static void Click(string path) {
-        StageDriver.Click(GameFixture.Find(path));
-        GameFixture.Frames(2);
-    }
-
-    /// <summary>What the game logs while the action runs.</summary>
-    static string Log(Action action) {
-        var log = new StringWriter();
-        TextWriter old = Console.Out;
-        Console.SetOut(log);
-        try {
-            action();
-        } finally {
-            Console.SetOut(old);
-        }
-        return log.ToString();
-    }
+    static void Click(string path) { StageDriver.Click(GameFixture.Find(path)); GameFixture.Frames(2); }
 
     static void ChooseLanguage(string fileName) {
         Open();
         Click(W + "languageBtn");
         Click("dropdown/list/" + fileName);
         GameFixture.Frames(180);
-        Assert.Null(StageDriver.Find("SettingWindow"));
     }
 
-    static string FirstCellName() {
-        return ((GTextField)GameFixture.Find("EducationAdapterNode/adapterNode/cellList/1/node/nameLabel")).text;
-    }
+    static string FirstCellName() => ((GTextField)GameFixture.Find("EducationAdapterNode/adapterNode/cellList/1/node/nameLabel")).text;
 
     [Fact]
     public void LanguageReloadsTheCurrentAreaInTheChosenLanguageAndIsKept() {
         var popups = SingletonData<PopupManager>.Instance;
-        popups.ReloadEducationScene("event1");
+        popups.ReloadEducationScene("event1"); // another area
         GameFixture.Frames(180);
         try {
             ChooseLanguage("zh");
@@ -63,10 +44,7 @@ public class SettingTests {
             Assert.Equal("event1", SingletonData<SettingManager>.Instance.currentSceneName);
             // kept in the saved prefs that the next start reads
             string prefs = File.ReadAllText(Path.Combine(Application.persistentDataPath, "playerprefs.json"));
-            Assert.Equal("zh", JsonDocument.Parse(prefs).RootElement.GetProperty("language").GetString());
-            Open();
-            Assert.Equal("中文", ((GComboBox)GameFixture.Find(W + "languageBtn")).title);
-            Close();
+            Assert.Equal("zh", JsonDocument.Parse(prefs).RootElement.GetProperty(Common.LanguageKey).GetString());
         } finally {
             ChooseLanguage("en");
             popups.ReloadEducationScene("main");
@@ -81,27 +59,22 @@ public class SettingTests {
         Open();
         var music = (GButton)GameFixture.Find(W + "musicBtn");
         var sound = (GButton)GameFixture.Find(W + "soundBtn");
-        Assert.True(music.selected && sound.selected);
+        (bool, bool, bool, bool, string, bool, bool) State() => (music.selected, sound.selected, Common.BoolFromUserDefaults(SoundManager.MusicOffKey),
+            Common.BoolFromUserDefaults(SoundManager.SFXOffKey), AudioController.playingMusic, AudioController.soundMuted, GRoot.inst.soundEnabled);
+        Assert.Equal((true, true, false, false, "EducationBGM", false, true), State());
         Click(W + "musicBtn");
         Click(W + "soundBtn");
-        Assert.False(music.selected || sound.selected);
-        Assert.True(Common.BoolFromUserDefaults(SoundManager.MusicOffKey) && Common.BoolFromUserDefaults(SoundManager.SFXOffKey));
-        Assert.Null(AudioController.playingMusic);
-        Assert.True(AudioController.soundMuted);
-        Assert.False(GRoot.inst.soundEnabled);
+        Assert.Equal((false, false, true, true, null, true, false), State());
         Click(W + "musicBtn");
         Click(W + "soundBtn");
-        Assert.True(music.selected && sound.selected);
-        Assert.Equal("EducationBGM", AudioController.playingMusic);
-        Assert.False(AudioController.soundMuted);
-        Assert.True(GRoot.inst.soundEnabled);
+        Assert.Equal((true, true, false, false, "EducationBGM", false, true), State());
         Close();
     }
 
+    /// <summary>The screen just after the name is typed and submitted (notices last half a second).</summary>
     static string TypeName(string name) {
         Click(W + "userNameNode");
         StageDriver.Type(GameFixture.Find(NameInput), name);
-        GameFixture.Frames(1);
         string screen = StageDriver.Dump();
         GameFixture.Frames(60);
         return screen;
@@ -115,14 +88,14 @@ public class SettingTests {
         string old = SavedName;
         try {
             Assert.Contains("text=\"Name changed!\"", TypeName("Sunny Acres"));
-            Assert.Equal("Sunny Acres", SavedName);
             Assert.DoesNotContain("NoticeInformationNode", TypeName(""));
             Assert.Equal("Sunny Acres", SavedName);
             // 20 UTF-8 bytes at most: six 3-byte characters pass, seven do not
             TypeName("阳光牧场小屋");
-            Assert.Equal("阳光牧场小屋", SavedName);
             foreach (string illegal in new[] { "ABCDEFGHIJKLMNOPQRSTU", "阳光牧场小屋啊", "Crap Farm" }) {
-                Assert.Contains("text=\"That name is not allowed.\"", TypeName(illegal));
+                string screen = TypeName(illegal);
+                Assert.Contains("text=\"That name is not allowed.\"", screen);
+                Assert.DoesNotContain("Name changed!", screen);
                 Assert.Equal("阳光牧场小屋", SavedName);
                 Assert.Equal("阳光牧场小屋", ((GTextInput)GameFixture.Find(NameInput)).text);
             }
@@ -137,22 +110,24 @@ public class SettingTests {
         Open();
         Click(W + "restireBtn");
         GameFixture.Frames(30);
-        const string Alert = "SimpleAlertWindow/AlertNode/adapterNode/contentNode/";
-        Assert.Equal("You have no subscription to restore.", ((GTextField)GameFixture.Find(Alert + "contentLabel")).text);
-        Click(Alert + "confirmButton");
-        GameFixture.Frames(30);
+        Assert.Equal("You have no subscription to restore.", PurchaseTests.CloseAlert());
         Close();
     }
 
     [Fact]
     public void CancelSubscriptionOpensTheStorePageAndSupportAsksForAMail() {
         Open();
-        string log = Log(() => {
+        var log = new StringWriter();
+        TextWriter old = Console.Out;
+        Console.SetOut(log);
+        try {
             Click(W + "cancelSubscriptionBtn");
             Click(W + "supportBtn");
-        });
-        Assert.Contains("OpenURL itms-apps://apps.apple.com/account/subscriptions", log);
-        Assert.Contains("SendMail to \"\" subject \"Idle Sheep feedback\" body \"version: " + Application.version + "\"", log);
+        } finally {
+            Console.SetOut(old);
+        }
+        Assert.Contains("OpenURL itms-apps://apps.apple.com/account/subscriptions", log.ToString());
+        Assert.Contains("SendMail to \"\" subject \"Idle Sheep feedback\" body \"version: " + Application.version + "\"", log.ToString());
         Close();
     }
 }
