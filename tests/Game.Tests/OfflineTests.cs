@@ -48,6 +48,7 @@ public class OfflineTests {
             Assert.Equal(Offline.originOfflineAddGold * Data.offlineRate, offered, 6);
 
             GameFixture.Frames(40);
+            System.IO.File.AppendAllText("/tmp/props-dbg.txt", "\n" + button + " DBG offered " + offered + " now " + Offline.offlineAddGold + " windows " + GRoot.inst.GetChildren().Length + " " + string.Join(",", Array.ConvertAll(GRoot.inst.GetChildren(), c => c.name + c.GetType().Name)));
             double gold = Data.getRealGold;
             StageDriver.Click(GameFixture.Find(Window + button));
             Assert.Equal(gold + offered * rate, Data.getRealGold, 6);

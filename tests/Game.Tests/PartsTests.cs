@@ -43,8 +43,8 @@ public class PartsTests {
     [Fact]
     public void BladeUpgradeSchedulesTheComebackReminder() {
         UTNotifications.Manager.Instance.CancelAllNotifications();
-        BuoyData blade = DataHandler<BuoyDataHandler>.Instance.buoyDatas.Values.Last(b => b.status == BuoyStatus.Unlocking || b.status == BuoyStatus.Unlock);
-        EducationUI.EducationNode.Instance.mainData.upgradeBuoy(blade);
+        EducationData data = EducationUI.EducationNode.Instance.mainData;
+        data.upgradeBuoy(data.unlockBuoyDatas.FirstOrDefault() ?? data.showBuoyDatas[0]);
         Assert.Equal(NotificationManager.LoginNotificationId, UTNotifications.Manager.Instance.scheduledNotifications.Single().id);
     }
 
