@@ -21,8 +21,15 @@ public class OfflineTests {
         try { body(); } finally { for (int i = 0; i < blades.Length; i++) blades[i].status = status[i]; }
     }
 
-    /// <summary>Loses focus (the stamp), moves the stamp back by the time away and regains focus.</summary>
+    /// <summary>
+    /// Loses focus (the stamp), moves the stamp back by the time away and regains focus; an offline
+    /// window left open before (e.g. by a scene reload) is closed first.
+    /// </summary>
     static void Away(int seconds) {
+        for (GObject close; (close = StageDriver.Find(Window + "closeButton")) != null; GameFixture.Frames(30)) {
+            System.IO.File.AppendAllText("/tmp/props-dbg.txt", "\nLEFTOVER");
+            StageDriver.Click(close);
+        }
         EngineLoop.SetFocus(false);
         Assert.InRange(NTPManger.Instance.time - Data.currentEventData.lastOfflineTime, 0, 1);
         Data.currentEventData.lastOfflineTime -= seconds;
@@ -48,7 +55,6 @@ public class OfflineTests {
             Assert.Equal(Offline.originOfflineAddGold * Data.offlineRate, offered, 6);
 
             GameFixture.Frames(40);
-            System.IO.File.AppendAllText("/tmp/props-dbg.txt", "\n" + button + " DBG offered " + offered + " now " + Offline.offlineAddGold + " windows " + GRoot.inst.GetChildren().Length + " " + string.Join(",", Array.ConvertAll(GRoot.inst.GetChildren(), c => c.name + c.GetType().Name)));
             double gold = Data.getRealGold;
             StageDriver.Click(GameFixture.Find(Window + button));
             Assert.Equal(gold + offered * rate, Data.getRealGold, 6);

@@ -31,21 +31,16 @@ public class PartsTests {
     }
 
     [Fact]
-    public void NotificationsRegisterOnFirstLoginAndScheduleWhenFocusIsLost() {
+    public void NotificationsRegisterOnFirstLoginAndScheduleOnBladeUpgradeAndFocusLoss() {
         string dir = HostRun.NewDataDir();
-        string output = HostRun.Run(dir, "wait 10", "focus false", "quit");
-        int focus = output.IndexOf("> focus false", StringComparison.Ordinal);
-        Assert.Contains("notifications: cancel all", output.Substring(0, focus));
-        Assert.Contains("notifications: schedule 1 in 86400s", output.Substring(focus));
+        string output = HostRun.Run(dir, "wait 8", "swipe EducationAdapterNode/adapterNode/moveNode 0 533 750 533", "wait 2",
+            "click EducationAdapterNode/adapterNode/cellList/3", "focus false", "quit");
+        string[] parts = output.Split(new[] { "> swipe", "> click", "> focus false" }, StringSplitOptions.None);
+        Assert.Contains("notifications: cancel all", parts[0]);
+        Assert.DoesNotContain("notifications: schedule", parts[0] + parts[1]);
+        Assert.Contains("notifications: schedule 1 in 86400s", parts[2]);
+        Assert.Contains("notifications: schedule 1 in 86400s", parts[3]);
         Assert.Contains("\"RegisterNotifcation\": 1", File.ReadAllText(Path.Combine(dir, "playerprefs.json")));
-    }
-
-    [Fact]
-    public void BladeUpgradeSchedulesTheComebackReminder() {
-        UTNotifications.Manager.Instance.CancelAllNotifications();
-        EducationData data = EducationUI.EducationNode.Instance.mainData;
-        data.upgradeBuoy(data.unlockBuoyDatas.FirstOrDefault() ?? data.showBuoyDatas[0]);
-        Assert.Equal(NotificationManager.LoginNotificationId, UTNotifications.Manager.Instance.scheduledNotifications.Single().id);
     }
 
     [Fact]
