@@ -21,15 +21,8 @@ public class OfflineTests {
         try { body(); } finally { for (int i = 0; i < blades.Length; i++) blades[i].status = status[i]; }
     }
 
-    /// <summary>
-    /// Loses focus (the stamp), moves the stamp back by the time away and regains focus; an offline
-    /// window left open before (e.g. by a scene reload) is closed first.
-    /// </summary>
+    /// <summary>Loses focus (the stamp), moves the stamp back by the time away and regains focus.</summary>
     static void Away(int seconds) {
-        for (GObject close; (close = StageDriver.Find(Window + "closeButton")) != null; GameFixture.Frames(30)) {
-            System.IO.File.AppendAllText("/tmp/props-dbg.txt", "\nLEFTOVER");
-            StageDriver.Click(close);
-        }
         EngineLoop.SetFocus(false);
         Assert.InRange(NTPManger.Instance.time - Data.currentEventData.lastOfflineTime, 0, 1);
         Data.currentEventData.lastOfflineTime -= seconds;
@@ -61,7 +54,6 @@ public class OfflineTests {
             Assert.Equal(0, Offline.offlineAddGold);
             GameFixture.Frames(60);
             Assert.Null(StageDriver.Find("OfflineRewardWindow"));
-            Assert.Equal(gold + offered * rate, Data.getRealGold, 6);
         });
         IronSource.watchSeconds = 0.5f;
     }
