@@ -673,11 +673,14 @@ namespace DG.Tweening {
         private static readonly List<Tween> _active = new List<Tween>();
         private static readonly List<Tween> _pending = new List<Tween>();
         private static readonly Action TickAction = Tick;
+        private static bool _subscribed;
 
         internal static T Add<T>(T t) where T : Tween {
             _pending.Add(t);
-            EngineLoop.onUpdate -= TickAction;
-            EngineLoop.onUpdate += TickAction;
+            if (!_subscribed) {
+                _subscribed = true;
+                EngineLoop.onUpdate += TickAction;
+            }
             return t;
         }
 

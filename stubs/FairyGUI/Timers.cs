@@ -632,10 +632,14 @@ namespace FairyGUI {
         internal static readonly List<Transition> playingTransitions = new List<Transition>();
         private static readonly Action TickAction = Tick;
 
-        /// <summary>(Re)subscribes to EngineLoop.onUpdate (EngineLoop.Reset clears its subscribers).</summary>
+        private static bool _subscribed;
+
+        /// <summary>Subscribes to EngineLoop.onUpdate once, so the frame order of the drivers stays as it began.</summary>
         internal static void Ensure() {
-            EngineLoop.onUpdate -= TickAction;
-            EngineLoop.onUpdate += TickAction;
+            if (!_subscribed) {
+                _subscribed = true;
+                EngineLoop.onUpdate += TickAction;
+            }
         }
 
         internal static void Reset() {
