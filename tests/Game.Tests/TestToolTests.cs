@@ -89,7 +89,8 @@ public class TestToolHostTests {
 
     [Fact]
     public void EachActionWorksFromTheTestButton() {
-        string output = Run(HostRun.NewDataDir(), "wait 6", Button, "wait 1",
+        string dir = HostRun.NewDataDir();
+        string output = Run(dir, "wait 6", Button, "wait 1",
             Item + 0, Item + 9, Item + 4, Item + 6, Item + 8, "wait 2", "show",
             Item + 7, "wait 1", "show", "click OfflineRewardWindow/OfflineRewardMainNode/adapterNode/mainNode/tripleBtn", "wait 1",
             Item + 5, "wait 1", "click RateWindow/RateMainNode/adapterNode/mainNode/star5",
@@ -110,6 +111,13 @@ public class TestToolHostTests {
         Assert.Equal(2, output.Split("Profile LoadingController InitLoading").Length - 1);
         Assert.Contains("adapterNode [Component] ctrl:eventStatus=main", s[4]);
         Assert.Contains("goldCountLabel [Text] text=\"0\"", s[4]);
+        // Only the first area is open again in the saved events.
+        using (var db = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + System.IO.Path.Combine(dir, "game.db"))) {
+            db.Open();
+            var command = db.CreateCommand();
+            command.CommandText = "SELECT value FROM user_data WHERE name = 'event' AND key = 'list'";
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches((string)command.ExecuteScalar(), "\"status\":2"));
+        }
         Assert.DoesNotContain("Error", output);
     }
 }
