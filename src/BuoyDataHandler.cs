@@ -41,12 +41,7 @@ public sealed class BuoyDataHandler : DataHandler<BuoyDataHandler>
 
         _buoyConfigs.Clear();
         _buoyConfigList.Clear();
-        List<object> list = _config.listValue("buoys");
-        if (list == null)
-        {
-            return;
-        }
-        foreach (object item in list)
+        foreach (object item in _config.listValue("buoys"))
         {
             BuoyConfig config = new BuoyConfig(item.toDictionary());
             _buoyConfigs[config.id] = config;
@@ -69,10 +64,7 @@ public sealed class BuoyDataHandler : DataHandler<BuoyDataHandler>
             foreach (object item in list)
             {
                 Dictionary<string, object> dictionary = item.toDictionary();
-                if (dictionary != null)
-                {
-                    saved[dictionary.intValue("id")] = dictionary;
-                }
+                saved[dictionary.intValue("id")] = dictionary;
             }
         }
 

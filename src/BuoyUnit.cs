@@ -35,10 +35,6 @@ public class BuoyUnit : UnitNode
     public override void update(float dt)
     {
         double interval = unitMgr.mainData.fishData.speed / data.speed;
-        if (!(interval > 0))
-        {
-            return;
-        }
         _currentDelay += dt;
         int count = (int)(_currentDelay / interval);
         if (count <= 0)

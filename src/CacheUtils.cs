@@ -15,11 +15,6 @@ public class CacheUtils : SingletonData<CacheUtils>
     /// </summary>
     public Texture2D AddImageTexture(string url)
     {
-        if (string.IsNullOrEmpty(url))
-        {
-            return null;
-        }
-
         Texture2D texture;
         if (_imageTextures.TryGetValue(url, out texture))
         {
@@ -36,14 +31,7 @@ public class CacheUtils : SingletonData<CacheUtils>
 
     public void SetImageTexture(string url, Texture2D texture)
     {
-        if (texture == null)
-        {
-            _imageTextures.Remove(url);
-        }
-        else
-        {
-            _imageTextures[url] = texture;
-        }
+        _imageTextures[url] = texture;
     }
 
     /// <summary>

@@ -98,10 +98,6 @@ public static class Common
     /// </summary>
     public static bool CheckIsIPhone10()
     {
-        if (Screen.width <= 0)
-        {
-            return false;
-        }
         return (float)Screen.height / Screen.width > 2f;
     }
 

@@ -51,7 +51,6 @@ public static class CommonConfig
 
     private static bool IsOn(string name)
     {
-        string value = Environment.GetEnvironmentVariable(name);
-        return value == "1" || string.Equals(value, "true", StringComparison.OrdinalIgnoreCase);
+        return Environment.GetEnvironmentVariable(name) == "1";
     }
 }

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 /// <remarks>
 /// Prefix rule: the scene prefix is SettingManager's current scene name followed by "_", and
-/// nothing for the "main" scene (or no name). With hasConfigExtraPrefix the config
+/// nothing for the "main" scene. With hasConfigExtraPrefix the config
 /// "adProp.json" is read as "event1_adProp.json" in scene "event1", falling back to
 /// "adProp.json" when the scene has no file of its own.
 /// </remarks>
@@ -47,8 +47,7 @@ public class ConfigHandler<T> : IConfigHandler where T : ConfigHandler<T>, new()
     }
 
     /// <summary>
-    /// Loads at once (loadAsync only tells callers they may poll configLoaded); a listed config
-    /// that is missing throws, since the game cannot run without it.
+    /// Loads at once (loadAsync only tells callers they may poll configLoaded).
     /// </summary>
     public virtual void LoadConfig()
     {
@@ -61,14 +60,9 @@ public class ConfigHandler<T> : IConfigHandler where T : ConfigHandler<T>, new()
         }
 
         TextAsset textAsset = LoadConfigAsset();
-        if (textAsset == null)
-        {
-            throw new FileNotFoundException("Config not found: " + ConfigFolder + _configRelativeURL);
-        }
-
         if (!isProtobuf)
         {
-            _config = JsonUtils.ParseDictionary(textAsset.text) ?? new Dictionary<string, object>();
+            _config = JsonUtils.ParseDictionary(textAsset.text);
         }
 
         OnLoadConfig(textAsset);
@@ -106,7 +100,7 @@ public class ConfigHandler<T> : IConfigHandler where T : ConfigHandler<T>, new()
         get
         {
             string sceneName = SingletonData<SettingManager>.Instance.currentSceneName;
-            if (string.IsNullOrEmpty(sceneName) || sceneName == EduScene.Main)
+            if (sceneName == EduScene.Main)
             {
                 return string.Empty;
             }

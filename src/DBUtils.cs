@@ -20,11 +20,7 @@ public static class DBUtils
     private static SqliteConnection Open()
     {
         string path = DBPath;
-        string directory = Path.GetDirectoryName(path);
-        if (!string.IsNullOrEmpty(directory))
-        {
-            Directory.CreateDirectory(directory);
-        }
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
 
         // Not pooled: a pooled connection would keep writing to a file that was deleted under it
         // (a test wiping its data folder).
@@ -112,7 +108,7 @@ public static class DBUtils
             command.Parameters.AddWithValue("$name", tableName);
             if (withPrefixed)
             {
-                command.Parameters.AddWithValue("$pattern", "%\\_" + tableName.Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_"));
+                command.Parameters.AddWithValue("$pattern", "%\\_" + tableName);
             }
             command.ExecuteNonQuery();
         }

@@ -126,7 +126,7 @@ public class DataHandler<T> : ConfigHandler<T>, IDataHandler where T : DataHandl
     /// </summary>
     public virtual void ClearGameDataByPrefix()
     {
-        if (!hasTableExtraPrefix || string.IsNullOrEmpty(_tableName))
+        if (!hasTableExtraPrefix)
         {
             return;
         }

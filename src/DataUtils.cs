@@ -23,35 +23,20 @@ public class DataUtils
     }
 
     /// <summary>
-    /// The type of that name in any loaded assembly, or null. For example "RuleManager" gives
-    /// typeof(RuleManager).
+    /// The game's type of that name, e.g. "RuleManager" gives typeof(RuleManager).
     /// </summary>
     public static Type getType(string typeName)
     {
-        Type type = Type.GetType(typeName);
-        if (type != null)
-        {
-            return type;
-        }
-        foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
-        {
-            type = assembly.GetType(typeName);
-            if (type != null)
-            {
-                return type;
-            }
-        }
-        return null;
+        return Type.GetType(typeName);
     }
 
     /// <summary>
-    /// A new instance of type as a T: made with no argument when parameter is null, else with
-    /// parameter as the one constructor argument.
+    /// A new instance of type as a T, made with no argument (the one caller passes a null
+    /// parameter).
     /// </summary>
     public T getSkillActivator<T>(Type type, object parameter)
     {
-        object obj = parameter == null ? Activator.CreateInstance(type) : Activator.CreateInstance(type, parameter);
-        return (T)obj;
+        return (T)Activator.CreateInstance(type);
     }
 
     /// <summary>
@@ -71,10 +56,6 @@ public class DataUtils
     /// </summary>
     public void pushSkeletonVerts(float[] verts, bool clean)
     {
-        if (verts == null)
-        {
-            return;
-        }
         if (clean)
         {
             Array.Clear(verts, 0, verts.Length);
@@ -93,10 +74,6 @@ public class DataUtils
 
     public void pushSkeletonVertors(Vector2[] vectors, bool clean)
     {
-        if (vectors == null)
-        {
-            return;
-        }
         if (clean)
         {
             Array.Clear(vectors, 0, vectors.Length);

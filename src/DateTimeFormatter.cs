@@ -10,16 +10,8 @@ public class DateTimeFormatter
     {
     }
 
-    /// <summary>
-    /// Negative times show as 00:00.
-    /// </summary>
     public string GetFormatString(int seconds)
     {
-        if (seconds < 0)
-        {
-            seconds = 0;
-        }
-
         return string.Format("{0:00}:{1:00}", seconds / 60, seconds % 60);
     }
 }

@@ -89,10 +89,6 @@ public static class DictionaryConvert
     /// </summary>
     public static List<TValue> getValuesList<TKey, TValue>(this Dictionary<TKey, TValue> dictionary)
     {
-        if (dictionary == null)
-        {
-            return new List<TValue>();
-        }
         return new List<TValue>(dictionary.Values);
     }
 

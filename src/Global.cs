@@ -47,12 +47,6 @@ public class Global : MonoBehaviour
     /// </summary>
     public bool isIPhoneX { get; private set; }
 
-    /// <summary>
-    /// Scale that makes a full-screen skeleton animation made for the 750 x 1334 design cover the
-    /// screen; set by SetFullScreenSaScale.
-    /// </summary>
-    public float fullScreenSaScale { get; private set; } = 1f;
-
     public Vector2 GRootWH
     {
         get { return GRoot.inst.size; }
@@ -148,21 +142,18 @@ public class Global : MonoBehaviour
         {
             yield return null;
         }
-
-        if (callback != null)
-        {
-            callback();
-        }
+        callback();
     }
 
     #endregion
 
     #region Screen
 
+    /// <summary>
+    /// No full-screen skeleton animation is scaled to the screen here, so there is nothing to set.
+    /// </summary>
     public void SetFullScreenSaScale()
     {
-        Vector2 size = GRoot.inst.size;
-        fullScreenSaScale = Mathf.Max(size.x / 750f, size.y / 1334f);
     }
 
     public void adapterIPhoneX()
@@ -273,11 +264,7 @@ public class Global : MonoBehaviour
     /// </summary>
     public void SaveAvatarImagePath(byte[] bytes, string path)
     {
-        string directory = Path.GetDirectoryName(path);
-        if (!string.IsNullOrEmpty(directory))
-        {
-            Directory.CreateDirectory(directory);
-        }
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
         File.WriteAllBytes(path, bytes);
     }
 

@@ -26,11 +26,6 @@ public class GuideTrigger
     /// </summary>
     public virtual bool GuideTriggered()
     {
-        // A cleared trigger (ClearGuideData) never fires again.
-        if (GuideConfig == null)
-        {
-            return false;
-        }
         if (_userData == null)
         {
             _userData = DataHandler<GuideDataHandler>.Instance.GetGuideData(GuideConfig.Id);
@@ -43,7 +38,7 @@ public class GuideTrigger
         {
             return false;
         }
-        int limit = GuideConfig.Trigger == null ? 0 : GuideConfig.Trigger.Limit;
+        int limit = GuideConfig.Trigger.Limit;
         // E.g. limit 2: the guide may trigger again after one saved run, not after two.
         if (limit > 0 && DictionaryConvert.intValue(_userData, "triggerCount") >= limit)
         {

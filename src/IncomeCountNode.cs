@@ -35,8 +35,7 @@ public class IncomeCountNode : GComponent
     public void Reload(ObjectKeyCount product, int index, float scale, int mantoId)
     {
         countLabel.text = (isAdd ? "+" : "-") + product.Count.toMPString();
-        ObjectConfig objectConfig = ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(product.Key);
-        iconNode.url = objectConfig != null ? objectConfig.FullUrl : null;
+        iconNode.url = ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(product.Key).FullUrl;
         SetScale(scale, scale);
         alpha = 1;
         _startXY = xy;

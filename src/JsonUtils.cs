@@ -20,11 +20,6 @@ public static class JsonUtils
 
     public static object Parse(string json)
     {
-        if (string.IsNullOrEmpty(json))
-        {
-            return null;
-        }
-
         using (JsonDocument document = JsonDocument.Parse(json, _options))
         {
             return ToObject(document.RootElement);
@@ -32,7 +27,7 @@ public static class JsonUtils
     }
 
     /// <summary>
-    /// Null when the text is empty or is not a JSON object.
+    /// Null when the text is not a JSON object.
     /// </summary>
     public static Dictionary<string, object> ParseDictionary(string json)
     {

@@ -26,43 +26,21 @@ public sealed class LocalizableDataHandler : ConfigHandler<LocalizableDataHandle
     }
 
     /// <summary>
-    /// Languages in config order; empty before the config is loaded.
+    /// Languages in config order.
     /// </summary>
     public List<LocalizableConfig> GetLanguageList()
     {
-        if (_configRoot == null)
-        {
-            return new List<LocalizableConfig>();
-        }
         return _configRoot.Languages.toList();
     }
 
     /// <summary>
-    /// Reads the current language's texts again, falling back to English when the language has
-    /// no file.
+    /// Reads the current language's texts again.
     /// </summary>
     public void ReloadCurrentLocalizable()
     {
-        string language = Common.GetCurrentLanguage();
-        TextAsset textAsset = Resources.Load<TextAsset>(LocalizationFolder + language);
-        if (textAsset == null && language != Common.DefaultLanguage)
-        {
-            Debug.LogWarning("No texts for language " + language + ", using " + Common.DefaultLanguage);
-            textAsset = Resources.Load<TextAsset>(LocalizationFolder + Common.DefaultLanguage);
-        }
-
+        TextAsset textAsset = Resources.Load<TextAsset>(LocalizationFolder + Common.GetCurrentLanguage());
         _strings = new Dictionary<string, string>();
-        if (textAsset == null)
-        {
-            return;
-        }
-
-        Dictionary<string, object> texts = JsonUtils.ParseDictionary(textAsset.text);
-        if (texts == null)
-        {
-            return;
-        }
-        foreach (KeyValuePair<string, object> pair in texts)
+        foreach (KeyValuePair<string, object> pair in JsonUtils.ParseDictionary(textAsset.text))
         {
             _strings[pair.Key] = ObjectConvert.toString(pair.Value, string.Empty);
         }
@@ -92,7 +70,7 @@ public sealed class LocalizableDataHandler : ConfigHandler<LocalizableDataHandle
         }
 
         string text;
-        if (key != null && _strings.TryGetValue(key, out text))
+        if (_strings.TryGetValue(key, out text))
         {
             return text;
         }

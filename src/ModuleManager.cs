@@ -27,13 +27,7 @@ public sealed class ModuleManager : ConfigHandler<ModuleManager>
         moduleConfigs.Clear();
         moduleDatas.Clear();
 
-        List<object> modules = _config.listValue("modules");
-        if (modules == null)
-        {
-            return;
-        }
-
-        foreach (object item in modules)
+        foreach (object item in _config.listValue("modules"))
         {
             Dictionary<string, object> module = item.toDictionary();
             string name = module.stringValue("name");
@@ -55,19 +49,8 @@ public sealed class ModuleManager : ConfigHandler<ModuleManager>
     private static IConfigHandler GetHandler(string handlerName)
     {
         Type type = typeof(ModuleManager).Assembly.GetType(handlerName);
-        if (type == null)
-        {
-            throw new InvalidOperationException("Module handler not found: " + handlerName);
-        }
-
-        PropertyInfo instance = type.GetProperty("Instance",
-            BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
-        IConfigHandler handler = instance == null ? null : instance.GetValue(null) as IConfigHandler;
-        if (handler == null)
-        {
-            throw new InvalidOperationException("Module handler has no Instance: " + handlerName);
-        }
-        return handler;
+        PropertyInfo instance = type.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
+        return (IConfigHandler)instance.GetValue(null);
     }
 
     public override void ChangeLanguage()
@@ -90,7 +73,7 @@ public sealed class ModuleManager : ConfigHandler<ModuleManager>
     }
 
     /// <summary>
-    /// Rebuilds every module's player data from the DB, e.g. fresh data after DropDB.
+    /// Rebuilds every module's player data from the DB (or afresh, e.g. after DropDB).
     /// </summary>
     public void ReloadGameData()
     {

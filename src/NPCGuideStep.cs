@@ -12,10 +12,6 @@ public class NPCGuideStep : GuideStep
 {
     public NPCGuideStepStatus NPCStatus;
 
-    public NPCGuideStep()
-    {
-    }
-
     /// <summary>
     /// Only a step with text of the NPC type shows the dialog.
     /// </summary>

@@ -80,14 +80,7 @@ public static class ObjectConvert
                 }
                 return defaultValue;
             case IConvertible c:
-                try
-                {
-                    return c.ToDouble(CultureInfo.InvariantCulture);
-                }
-                catch (Exception)
-                {
-                    return defaultValue;
-                }
+                return c.ToDouble(CultureInfo.InvariantCulture);
         }
         return defaultValue;
     }
@@ -169,18 +162,8 @@ public static class ObjectConvert
     /// </summary>
     public static void invokeMethod(object target, string methodName)
     {
-        if (target == null || string.IsNullOrEmpty(methodName))
-        {
-            return;
-        }
-
         MethodInfo method = target.GetType().GetMethod(methodName,
             BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-        if (method == null)
-        {
-            UnityEngine.Debug.LogError("invokeMethod: no method " + methodName + " on " + target.GetType().Name);
-            return;
-        }
         method.Invoke(target, null);
     }
 

@@ -19,8 +19,8 @@ public class PopupManager : SingletonData<PopupManager>
     /// </summary>
     public void ShowWindow(IPopupWindow window)
     {
-        Window fairyWindow = window as Window;
-        if (fairyWindow == null || fairyWindow.isDisposed || _windows.Contains(window))
+        Window fairyWindow = (Window)window;
+        if (fairyWindow.isDisposed || _windows.Contains(window))
         {
             return;
         }
@@ -106,8 +106,8 @@ public class PopupManager : SingletonData<PopupManager>
     }
 
     /// <summary>
-    /// Shows the first queued popup, lowest flag first. With checkShowing nothing is shown while a
-    /// popup or the loading window is on screen; the queue goes on when that closes.
+    /// Shows the queued popup. With checkShowing nothing is shown while a popup or the loading
+    /// window is on screen; the queue goes on when that closes.
     /// </summary>
     public void TriggerPopupOption(bool checkShowing)
     {
@@ -120,44 +120,13 @@ public class PopupManager : SingletonData<PopupManager>
             return;
         }
 
-        for (int bit = 1; bit <= (int)PopupNodeOption.IAPTransaction; bit <<= 1)
+        // The offline reward (OfflineRewardNode) is the only popup the game queues. It is zeroed
+        // once claimed, so a request queued again meanwhile shows nothing.
+        _popupOptions = PopupNodeOption.None;
+        OfflineDataHandler offline = DataHandler<OfflineDataHandler>.Instance;
+        if (offline.offlineAddGold > 0)
         {
-            PopupNodeOption option = (PopupNodeOption)bit;
-            if ((_popupOptions & option) == 0)
-            {
-                continue;
-            }
-
-            _popupOptions &= ~option;
-            IPopupWindow window = CreateOptionWindow(option);
-            if (window != null)
-            {
-                ShowWindow(window);
-                return;
-            }
-        }
-    }
-
-    /// <summary>
-    /// The window for a queued option, or null when it has nothing to show (any more).
-    /// </summary>
-    private IPopupWindow CreateOptionWindow(PopupNodeOption option)
-    {
-        switch (option)
-        {
-            case PopupNodeOption.OfflineRewardNode:
-            {
-                OfflineDataHandler offline = DataHandler<OfflineDataHandler>.Instance;
-                // The reward is zeroed once claimed, so a request queued again meanwhile shows nothing.
-                if (offline.offlineAddGold <= 0)
-                {
-                    return null;
-                }
-                return new OfflineRewardWindow(offline.originOfflineAddGold, offline.offlineAddGold, offline.resourceGoldKey);
-            }
-            default:
-                Debug.Log("PopupManager no popup for " + option);
-                return null;
+            ShowWindow(new OfflineRewardWindow(offline.originOfflineAddGold, offline.offlineAddGold, offline.resourceGoldKey));
         }
     }
 

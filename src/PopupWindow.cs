@@ -87,7 +87,7 @@ public class PopupWindow<T> : Window, IPopupWindow where T : GComponent
 
     protected EducationData educationData
     {
-        get { return EducationNode.Instance != null ? EducationNode.Instance.mainData : null; }
+        get { return EducationNode.Instance.mainData; }
     }
 
     public bool CanQuit()
@@ -106,12 +106,7 @@ public class PopupWindow<T> : Window, IPopupWindow where T : GComponent
     {
         base.OnInit();
 
-        GObject content = UIPackage.CreateObject(PackageName, ResourceName);
-        if (content == null)
-        {
-            throw new System.InvalidOperationException(string.Format("PopupWindow cannot create {0}/{1}", PackageName, ResourceName));
-        }
-        contentPane = content.asCom;
+        contentPane = UIPackage.CreateObject(PackageName, ResourceName).asCom;
         _mainNode = contentPane as T;
         modal = true;
 

@@ -31,10 +31,6 @@ public class ResourceMultipleData
     float _multiple = 1;
     bool _running = false;
 
-    public ResourceMultipleData()
-    {
-    }
-
     /// <summary>
     /// The stored value is kept while the boost is off, so a multiple set just before
     /// addRemainTime is the one the boost uses.

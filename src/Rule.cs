@@ -4,8 +4,6 @@
 /// </summary>
 public class Rule
 {
-    public EducationUI.EducationNode mainNode;
-
     public virtual void updateStatus(GameStatus status)
     {
     }

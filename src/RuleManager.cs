@@ -17,7 +17,6 @@ public class RuleManager
 
     public void addRule(Rule rule)
     {
-        rule.mainNode = mainNode;
         _rules.Add(rule);
     }
 
@@ -47,6 +46,5 @@ public class RuleManager
             rule.stop();
         }
         _rules.Clear();
-        mainNode = null;
     }
 }

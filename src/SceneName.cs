@@ -5,7 +5,6 @@
 public enum SceneName
 {
     NONE = -1,
-    START = 0,
     LOADING = 1,
     BOOT = 2,
     EDUCATION = 3,

@@ -108,10 +108,6 @@ public class SettingManager : SingletonData<SettingManager>
 
     public void RemoveCommonPackage()
     {
-        if (!_commonPackageAdded)
-        {
-            return;
-        }
         _commonPackageAdded = false;
         foreach (string name in CommonPackages)
         {
@@ -124,10 +120,6 @@ public class SettingManager : SingletonData<SettingManager>
     /// </summary>
     public void SetDefaultFont(string lang)
     {
-        if (lang == null)
-        {
-            lang = Common.GetCurrentLanguage();
-        }
         UIConfig.defaultFont = lang == "en" ? EnglishFont : ChineseFont;
     }
 

@@ -79,7 +79,7 @@ public class UnitManager
     /// </summary>
     public void preloadUnit()
     {
-        int count = Mathf.Max(1, Mathf.RoundToInt(mainData.fishConfig.moveCount));
+        int count = Mathf.RoundToInt(mainData.fishConfig.moveCount);
         for (int i = 0; i < count; i++)
         {
             FishNode node = mainNode.popFishNode(mainData.fishUIData);

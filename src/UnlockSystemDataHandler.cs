@@ -36,19 +36,15 @@ public sealed class UnlockSystemDataHandler : DataHandler<UnlockSystemDataHandle
         base.OnLoadConfig(textAsset);
 
         _conditionConfigs.Clear();
-        Dictionary<string, object> conditions = _config.dictionaryValue("conditions");
-        if (conditions != null)
+        foreach (KeyValuePair<string, object> pair in _config.dictionaryValue("conditions"))
         {
-            foreach (KeyValuePair<string, object> pair in conditions)
-            {
-                UnlockConditionConfig condition = new UnlockConditionConfig();
-                condition.ReloadConfig(pair.Value.toDictionary());
-                _conditionConfigs[condition.UnlockId] = condition;
-            }
+            UnlockConditionConfig condition = new UnlockConditionConfig();
+            condition.ReloadConfig(pair.Value.toDictionary());
+            _conditionConfigs[condition.UnlockId] = condition;
         }
 
         _systemConfig = new UnlockSystemConfig();
-        _systemConfig.ReloadConfig(_config.dictionaryValue("systems") ?? new Dictionary<string, object>());
+        _systemConfig.ReloadConfig(_config.dictionaryValue("systems"));
     }
 
     protected override void OnLoadUserData()
@@ -70,7 +66,7 @@ public sealed class UnlockSystemDataHandler : DataHandler<UnlockSystemDataHandle
     /// </summary>
     public void checkUnlockSystemByLevel(int level)
     {
-        if (!updateUnlockSystem || _systemConfig == null || _systemConfig.Configs == null)
+        if (!updateUnlockSystem)
         {
             return;
         }
@@ -115,10 +111,6 @@ public sealed class UnlockSystemDataHandler : DataHandler<UnlockSystemDataHandle
     /// </summary>
     private static bool conditionMet(UnlockConditionConfig condition, int level)
     {
-        if (condition == null)
-        {
-            return false;
-        }
         switch (condition.Type)
         {
             case UnlockConditionType.Level:
@@ -128,8 +120,7 @@ public sealed class UnlockSystemDataHandler : DataHandler<UnlockSystemDataHandle
                 {
                     return level > condition.Level;
                 }
-                GameUserData userData = DataHandler<UserDataHandler>.Instance.GameUserData;
-                return userData != null && userData.exp >= condition.Exp;
+                return DataHandler<UserDataHandler>.Instance.GameUserData.exp >= condition.Exp;
             default:
                 return false;
         }

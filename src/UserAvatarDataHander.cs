@@ -6,10 +6,6 @@ public class UserAvatarDataHander : ConfigHandler<UserAvatarDataHander>
 {
     public void RemoveAvatarTextureCallBack(UserAvatarData avatarData)
     {
-        if (avatarData == null)
-        {
-            return;
-        }
         Common.Log("RemoveAvatarTextureCallBack " + avatarData.Token);
         avatarData.RemoveAvatarTexture();
     }

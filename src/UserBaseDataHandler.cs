@@ -26,10 +26,7 @@ public sealed class UserBaseDataHandler : DataHandler<UserBaseDataHandler>
     /// </summary>
     public void LoginStart()
     {
-        foreach (IDataHandler handler in ConfigHandler<ModuleManager>.Instance.moduleDatas.Values)
-        {
-            handler.ReloadUserData();
-        }
+        ConfigHandler<ModuleManager>.Instance.ReloadGameData();
 
         if (LoginEndEvent != null)
         {

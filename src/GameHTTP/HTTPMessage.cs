@@ -3,17 +3,15 @@ using System.Collections.Generic;
 namespace GameHTTP
 {
     /// <summary>
-    /// The game server's answer to an HTTPRequest: code (a ServerErrorCode, 0 on success) and data.
+    /// The game server's answer to an HTTPRequest: code, a ServerErrorCode (0 on success).
     /// </summary>
     public class HTTPMessage
     {
         public int code;
-        public Dictionary<string, object> data;
 
-        public HTTPMessage(int code, Dictionary<string, object> data = null)
+        public HTTPMessage(int code)
         {
             this.code = code;
-            this.data = data ?? new Dictionary<string, object>();
         }
 
         public bool isSuccess
@@ -39,7 +37,7 @@ namespace GameHTTP
             {
                 return new HTTPMessage((int)ServerErrorCode.MESSAGE_DECODE_FAIL);
             }
-            return new HTTPMessage(DictionaryConvert.intValue(answer, "code"), DictionaryConvert.dictionaryValue<string, object>(answer, "data"));
+            return new HTTPMessage(DictionaryConvert.intValue(answer, "code"));
         }
     }
 }

@@ -72,7 +72,7 @@ namespace GameHTTP
             }
             Status = (Status == HTTPRequestStatus.Fail) ? HTTPRequestStatus.Retry : HTTPRequestStatus.Start;
 
-            string url = string.Format("{0}/{1}/{2}", (CommonConfig.serverUrl ?? string.Empty).TrimEnd('/'), Module, Action);
+            string url = string.Format("{0}/{1}/{2}", CommonConfig.serverUrl, Module, Action);
             string body = JsonUtils.ToJson(_params);
             Debug.Log(string.Format("HTTPRequest.RequestStart {0} {1}", url, body));
 
@@ -155,11 +155,7 @@ namespace GameHTTP
 
         static void UpdateIndicator()
         {
-            NetworkLoadingUI.NetworkLoadingNode loadingNode = Global.Instance.loadingNode as NetworkLoadingUI.NetworkLoadingNode;
-            if (loadingNode != null)
-            {
-                loadingNode.show = _indicatorCount > 0;
-            }
+            ((NetworkLoadingUI.NetworkLoadingNode)Global.Instance.loadingNode).show = _indicatorCount > 0;
         }
 
         /// <summary>

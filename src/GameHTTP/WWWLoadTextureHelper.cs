@@ -36,10 +36,7 @@ namespace GameHTTP
                 {
                     texture = ToTexture(task.Result);
                 }
-                if (callback != null)
-                {
-                    callback(texture);
-                }
+                callback(texture);
             };
             Timers.inst.AddUpdate(checkLoaded);
         }

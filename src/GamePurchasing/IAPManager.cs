@@ -98,16 +98,11 @@ namespace GamePurchasing
             return false;
         }
 
+        /// <summary>
+        /// Called once NeedRestoreButton found something to restore, so the store is initialized.
+        /// </summary>
         public void RestorePurchasedProducts(Action<bool> callback)
         {
-            if (_extensions == null)
-            {
-                if (callback != null)
-                {
-                    callback(false);
-                }
-                return;
-            }
             _extensions.GetExtension<IAppleExtensions>().RestoreTransactions(callback);
         }
 
@@ -133,13 +128,9 @@ namespace GamePurchasing
         public void RemoveTransaction(IAPData data, bool confirm)
         {
             _transactions.Remove(data);
-            if (confirm && _controller != null)
+            if (confirm)
             {
-                Product product = _controller.products.WithID(data.storeProductId);
-                if (product != null)
-                {
-                    _controller.ConfirmPendingPurchase(product);
-                }
+                _controller.ConfirmPendingPurchase(_controller.products.WithID(data.storeProductId));
             }
         }
 

@@ -76,10 +76,7 @@ namespace GameSDK
 
         private static void SetUser(object userId)
         {
-            if (userId != null)
-            {
-                AppsFlyer.setCustomerUserId(userId.ToString());
-            }
+            AppsFlyer.setCustomerUserId(userId.ToString());
         }
     }
 }

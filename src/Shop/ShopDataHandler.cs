@@ -68,36 +68,16 @@ public sealed class ShopDataHandler : DataHandler<ShopDataHandler>
         get
         {
             ShopProductConfig config = GetShopProductConfig(ShopProductType.removeAds);
-            if (config == null)
-            {
-                return false;
-            }
-            ShopProductData productData = shopProductDatas.objectValue(config.ProductId, null);
-            return productData != null && productData.currentCount > 0;
+            return shopProductDatas[config.ProductId].currentCount > 0;
         }
     }
 
     /// <summary>
-    /// The products the store sells (those with a store identifier), for IAPManager.Initialize.
+    /// The products the store sells, for IAPManager.Initialize.
     /// </summary>
     public List<ShopProductConfig> IAPProductConfigs
     {
-        get
-        {
-            List<ShopProductConfig> configs = new List<ShopProductConfig>();
-            if (_configRoot == null)
-            {
-                return configs;
-            }
-            foreach (ShopProductConfig config in _configRoot.Products)
-            {
-                if (!string.IsNullOrEmpty(config.ProductIdentifier))
-                {
-                    configs.Add(config);
-                }
-            }
-            return configs;
-        }
+        get { return _configRoot.Products.toList(); }
     }
 
     /// <summary>
@@ -105,10 +85,6 @@ public sealed class ShopDataHandler : DataHandler<ShopDataHandler>
     /// </summary>
     public ShopProductConfig GetConfigData(int productId)
     {
-        if (_configRoot == null)
-        {
-            return null;
-        }
         foreach (ShopProductConfig config in _configRoot.Products)
         {
             if (config.ProductId == productId)
@@ -124,10 +100,6 @@ public sealed class ShopDataHandler : DataHandler<ShopDataHandler>
     /// </summary>
     public ShopProductConfig GetShopProductConfig(string type)
     {
-        if (_configRoot == null)
-        {
-            return null;
-        }
         foreach (ShopProductConfig config in _configRoot.Products)
         {
             if (config.Type == type)

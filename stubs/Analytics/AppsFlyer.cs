@@ -13,12 +13,6 @@ namespace AppsFlyerSDK {
 
         private static string _devKey;
 
-        /// <summary>True after startSDK (stand-in state).</summary>
-        public static bool isStarted { get; private set; }
-
-        /// <summary>The id given with setCustomerUserId (stand-in state).</summary>
-        public static string customerUserId { get; private set; }
-
         /// <summary>Every event sent, name and values, in order (stand-in state).</summary>
         public static IReadOnlyList<KeyValuePair<string, Dictionary<string, string>>> sentEvents {
             get { return _sentEvents; }
@@ -34,12 +28,10 @@ namespace AppsFlyerSDK {
                 Debug.LogWarning("analytics: startSDK before initSDK");
                 return;
             }
-            isStarted = true;
             Debug.Log("analytics: started");
         }
 
         public static void setCustomerUserId(string id) {
-            customerUserId = id;
         }
 
         public static void sendEvent(string eventName, Dictionary<string, string> eventValues) {
@@ -48,14 +40,6 @@ namespace AppsFlyerSDK {
                 : new Dictionary<string, string>();
             _sentEvents.Add(new KeyValuePair<string, Dictionary<string, string>>(eventName, values));
             Debug.Log("analytics: " + eventName + " " + string.Join(",", values.Select(kv => kv.Key + "=" + kv.Value)));
-        }
-
-        /// <summary>Back to the start state (stand-in driver, for tests).</summary>
-        public static void Reset() {
-            _sentEvents.Clear();
-            _devKey = null;
-            isStarted = false;
-            customerUserId = null;
         }
     }
 }

@@ -1,30 +1,21 @@
 // Stand-in for the ClockStone Audio Toolkit (AudioController): plays nothing; it keeps the music playing and the switches, and logs each request ("music: play X").
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The toolkit's static front. Music is one track at a time; sound effects are logged and counted
-/// unless sound is muted.
+/// The toolkit's static front. Music is one track at a time; sound effects are logged unless
+/// sound is muted.
 /// </summary>
 public static class AudioController {
-    private static readonly List<string> _playedSounds = new List<string>();
+    private static bool _musicEnabled = true;
 
     /// <summary>The music track playing, null when none (stand-in state).</summary>
     public static string playingMusic { get; private set; }
-
-    /// <summary>Every sound effect played, in order (stand-in state).</summary>
-    public static IReadOnlyList<string> playedSounds {
-        get { return _playedSounds; }
-    }
-
-    /// <summary>Music switch (stand-in state).</summary>
-    public static bool musicEnabled { get; private set; } = true;
 
     /// <summary>Sound effect mute (stand-in state).</summary>
     public static bool soundMuted { get; private set; }
 
     public static void PlayMusic(string audioID, float volume, float delay) {
-        if (!musicEnabled) {
+        if (!_musicEnabled) {
             Debug.Log("music: disabled, not playing " + audioID);
             return;
         }
@@ -43,13 +34,12 @@ public static class AudioController {
         if (soundMuted) {
             return;
         }
-        _playedSounds.Add(audioID);
         Debug.Log("sfx: play " + audioID);
     }
 
     /// <summary>Disabling music stops the track playing.</summary>
     public static void EnableMusic(bool enabled) {
-        musicEnabled = enabled;
+        _musicEnabled = enabled;
         if (!enabled) {
             StopMusic();
         }
@@ -58,13 +48,5 @@ public static class AudioController {
     public static void MuteSound(bool mute) {
         soundMuted = mute;
         Debug.Log(mute ? "sfx: muted" : "sfx: on");
-    }
-
-    /// <summary>Back to the start state (stand-in driver, for tests).</summary>
-    public static void Reset() {
-        playingMusic = null;
-        _playedSounds.Clear();
-        musicEnabled = true;
-        soundMuted = false;
     }
 }

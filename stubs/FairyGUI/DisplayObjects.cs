@@ -8,18 +8,16 @@ namespace FairyGUI {
     /// </summary>
     public class DisplayObject : EventDispatcher {
         private Transform _cachedTransform;
-        private NGraphics _graphics;
         private NGraphics _paintingGraphics;
         private int _paintingRequests;
 
         public GObject gOwner { get; internal set; }
-        public string name;
         public bool isDisposed { get; private set; }
 
         public Transform cachedTransform {
             get {
                 if (_cachedTransform == null) {
-                    string n = gOwner != null ? StageDriver.DisplayName(gOwner) : name;
+                    string n = gOwner != null ? StageDriver.DisplayName(gOwner) : null;
                     _cachedTransform = new GameObject(string.IsNullOrEmpty(n) ? "DisplayObject" : n).transform;
                 }
                 return _cachedTransform;
@@ -34,17 +32,9 @@ namespace FairyGUI {
             get { return gOwner != null ? gOwner.height : 0; }
         }
 
-        public NGraphics graphics {
-            get { return _graphics ?? (_graphics = new NGraphics()); }
-        }
-
         /// <summary>The graphics painted into while in painting mode (its texture is a RenderTexture).</summary>
         public NGraphics paintingGraphics {
             get { return _paintingGraphics; }
-        }
-
-        public void EnterPaintingMode() {
-            EnterPaintingMode(1, null);
         }
 
         public void EnterPaintingMode(int requestorId, Margin? extend) {
@@ -76,61 +66,25 @@ namespace FairyGUI {
 
     /// <summary>The edit field of a GTextInput: it carries the input events.</summary>
     public class InputTextField : DisplayObject {
-        private EventListener _onChanged;
-        private EventListener _onSubmit;
-        private EventListener _onFocusIn;
         private EventListener _onFocusOut;
-
-        public EventListener onChanged {
-            get { return _onChanged ?? (_onChanged = new EventListener(this, "onChanged")); }
-        }
-
-        public EventListener onSubmit {
-            get { return _onSubmit ?? (_onSubmit = new EventListener(this, "onSubmit")); }
-        }
-
-        public EventListener onFocusIn {
-            get { return _onFocusIn ?? (_onFocusIn = new EventListener(this, "onFocusIn")); }
-        }
 
         public EventListener onFocusOut {
             get { return _onFocusOut ?? (_onFocusOut = new EventListener(this, "onFocusOut")); }
         }
-
-        public string text {
-            get { return gOwner != null ? gOwner.text : null; }
-            set {
-                if (gOwner != null) {
-                    gOwner.text = value;
-                }
-            }
-        }
     }
 
-    /// <summary>Holds a GameObject (a Spine skeleton, particles...) shown inside a GGraph.</summary>
+    /// <summary>Would show a GameObject (a Spine skeleton, particles...) inside a GGraph; nothing is shown.</summary>
     public class GoWrapper : DisplayObject {
-        public GameObject wrapTarget { get; private set; }
-
-        public GoWrapper() {
-        }
-
         public GoWrapper(GameObject go) {
-            wrapTarget = go;
-        }
-
-        public void SetWrapTarget(GameObject target, bool cloneMaterial) {
-            wrapTarget = target;
         }
     }
 
-    /// <summary>Mesh data of a display object; only the texture and the sorting layer are kept.</summary>
+    /// <summary>Mesh data of a display object; only the texture is kept.</summary>
     public class NGraphics {
         /// <summary>The sorting layer name that UI graphics use by default.</summary>
         public static string sortingLayer = "Default";
 
         public NTexture texture;
-        public string sortingLayerName = sortingLayer;
-        public int sortingOrder;
     }
 
     /// <summary>A texture as FairyGUI holds it.</summary>
@@ -141,28 +95,11 @@ namespace FairyGUI {
             nativeTexture = texture;
         }
 
-        public int width {
-            get { return nativeTexture != null ? nativeTexture.width : 0; }
-        }
-
         public int height {
             get { return nativeTexture != null ? nativeTexture.height : 0; }
         }
     }
 
     public struct Margin {
-        public int left;
-        public int right;
-        public int top;
-        public int bottom;
-    }
-
-    /// <summary>A sound as FairyGUI holds it (UIConfig.buttonSound).</summary>
-    public class NAudioClip {
-        public Object nativeClip;
-
-        public NAudioClip(Object clip) {
-            nativeClip = clip;
-        }
     }
 }

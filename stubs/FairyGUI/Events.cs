@@ -1,7 +1,6 @@
 // Stand-in for FairyGUI: events (EventDispatcher, EventListener, EventContext, InputEvent) with capture and bubble phases.
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace FairyGUI {
     public delegate void EventCallback0();
@@ -13,48 +12,20 @@ namespace FairyGUI {
     public class InputEvent {
         public float x;
         public float y;
-        public int touchId;
-        public int button;
-        public int clickCount = 1;
-
-        public Vector2 position {
-            get { return new Vector2(x, y); }
-        }
     }
 
     /// <summary>
-    /// What a callback receives: who dispatches (sender), where it started (initiator), the data.
+    /// What a callback receives: who dispatches (sender), the input event, the data.
     /// </summary>
     public class EventContext {
         public EventDispatcher sender { get; internal set; }
-        public object initiator { get; internal set; }
         public InputEvent inputEvent { get; internal set; }
-        public string type { get; internal set; }
         public object data;
 
         internal bool stopsPropagation;
-        internal bool defaultPrevented;
-        internal bool touchCaptured;
 
         public void StopPropagation() {
             stopsPropagation = true;
-        }
-
-        public void PreventDefault() {
-            defaultPrevented = true;
-        }
-
-        public bool isDefaultPrevented {
-            get { return defaultPrevented; }
-        }
-
-        /// <summary>In a touch-begin handler: the sender then gets the touch's moves and end.</summary>
-        public void CaptureTouch() {
-            touchCaptured = true;
-        }
-
-        public void UncaptureTouch() {
-            touchCaptured = false;
         }
     }
 
@@ -63,42 +34,20 @@ namespace FairyGUI {
     /// </summary>
     internal class EventBridge {
         internal readonly List<Delegate> callbacks = new List<Delegate>();
-        internal readonly List<EventCallback1> captures = new List<EventCallback1>();
+        internal readonly List<Delegate> captures = new List<Delegate>();
 
-        internal bool isEmpty {
-            get { return callbacks.Count == 0 && captures.Count == 0; }
+        /// <summary>Adds the callback to the list (moved to the end when it is there already).</summary>
+        internal static void Add(List<Delegate> list, Delegate d) {
+            if (d != null) {
+                Remove(list, d);
+                list.Add(d);
+            }
         }
 
-        internal void Add(Delegate d) {
-            if (d == null) {
-                return;
-            }
-            Remove(d);
-            callbacks.Add(d);
-        }
-
-        internal void Remove(Delegate d) {
-            if (d == null) {
-                return;
-            }
-            int i = callbacks.FindIndex(x => x.GetType() == d.GetType() && x.Equals(d));
+        internal static void Remove(List<Delegate> list, Delegate d) {
+            int i = d == null ? -1 : list.FindIndex(x => x.GetType() == d.GetType() && x.Equals(d));
             if (i >= 0) {
-                callbacks.RemoveAt(i);
-            }
-        }
-
-        internal void AddCapture(EventCallback1 d) {
-            if (d == null) {
-                return;
-            }
-            RemoveCapture(d);
-            captures.Add(d);
-        }
-
-        internal void RemoveCapture(EventCallback1 d) {
-            int i = captures.FindIndex(x => x.Equals(d));
-            if (i >= 0) {
-                captures.RemoveAt(i);
+                list.RemoveAt(i);
             }
         }
 
@@ -108,24 +57,20 @@ namespace FairyGUI {
         }
 
         internal void Call(EventContext context) {
-            if (callbacks.Count == 0) {
-                return;
-            }
-            foreach (Delegate d in callbacks.ToArray()) {
+            Invoke(callbacks, context);
+        }
+
+        internal void CallCapture(EventContext context) {
+            Invoke(captures, context);
+        }
+
+        private static void Invoke(List<Delegate> list, EventContext context) {
+            foreach (Delegate d in list.ToArray()) {
                 if (d is EventCallback1 c1) {
                     c1(context);
                 } else {
                     ((EventCallback0)d)();
                 }
-            }
-        }
-
-        internal void CallCapture(EventContext context) {
-            if (captures.Count == 0) {
-                return;
-            }
-            foreach (EventCallback1 d in captures.ToArray()) {
-                d(context);
             }
         }
     }
@@ -160,23 +105,7 @@ namespace FairyGUI {
             return bridge;
         }
 
-        public void AddEventListener(string type, EventCallback1 callback) {
-            GetBridge(type).Add(callback);
-        }
-
-        public void AddEventListener(string type, EventCallback0 callback) {
-            GetBridge(type).Add(callback);
-        }
-
-        public void RemoveEventListener(string type, EventCallback1 callback) {
-            TryGetBridge(type)?.Remove(callback);
-        }
-
-        public void RemoveEventListener(string type, EventCallback0 callback) {
-            TryGetBridge(type)?.Remove(callback);
-        }
-
-        public void RemoveEventListeners() {
+        internal void RemoveEventListeners() {
             if (_bridges != null) {
                 foreach (EventBridge b in _bridges.Values) {
                     b.Clear();
@@ -184,41 +113,23 @@ namespace FairyGUI {
             }
         }
 
-        public bool hasEventListeners(string type) {
-            EventBridge b = TryGetBridge(type);
-            return b != null && !b.isEmpty;
-        }
-
-        /// <summary>Calls this dispatcher's listeners of the type; true when the default was prevented.</summary>
-        public bool DispatchEvent(string type) {
-            return DispatchEvent(type, null);
-        }
-
-        public bool DispatchEvent(string type, object data) {
-            return DispatchEvent(type, data, this);
-        }
-
-        public bool DispatchEvent(string type, object data, object initiator) {
+        /// <summary>Calls this dispatcher's listeners of the type (capture ones first).</summary>
+        internal void DispatchEvent(string type, object data) {
             EventBridge bridge = TryGetBridge(type);
-            EventContext context = NewContext(type, data, initiator);
+            EventContext context = NewContext(data);
             context.sender = this;
             if (bridge != null) {
                 bridge.CallCapture(context);
                 bridge.Call(context);
             }
-            return context.defaultPrevented;
         }
 
         /// <summary>
         /// Capture from the top ancestor down to this one, then bubble from this one up, stopping
         /// when a callback calls StopPropagation.
         /// </summary>
-        public bool BubbleEvent(string type, object data) {
-            return Bubble(type, data, null).defaultPrevented;
-        }
-
-        internal EventContext Bubble(string type, object data, List<EventDispatcher> touchMonitors) {
-            EventContext context = NewContext(type, data, this);
+        internal void Bubble(string type) {
+            EventContext context = NewContext(null);
             List<EventDispatcher> chain = new List<EventDispatcher>();
             for (EventDispatcher d = this; d != null; d = d.BubbleParent) {
                 chain.Add(d);
@@ -229,30 +140,21 @@ namespace FairyGUI {
                     continue;
                 }
                 context.sender = chain[i];
-                context.touchCaptured = false;
                 bridge.CallCapture(context);
-                if (context.touchCaptured && touchMonitors != null && !touchMonitors.Contains(chain[i])) {
-                    touchMonitors.Add(chain[i]);
-                }
             }
             if (!context.stopsPropagation) {
                 for (int i = 0; i < chain.Count; i++) {
                     context.sender = chain[i];
-                    context.touchCaptured = false;
                     chain[i].BeforeBubble(type, context);
                     EventBridge bridge = chain[i].TryGetBridge(type);
                     if (bridge != null) {
                         bridge.Call(context);
-                    }
-                    if (context.touchCaptured && touchMonitors != null && !touchMonitors.Contains(chain[i])) {
-                        touchMonitors.Add(chain[i]);
                     }
                     if (context.stopsPropagation) {
                         break;
                     }
                 }
             }
-            return context;
         }
 
         /// <summary>The next dispatcher up when an event bubbles (a GObject's parent).</summary>
@@ -264,11 +166,9 @@ namespace FairyGUI {
         internal virtual void BeforeBubble(string type, EventContext context) {
         }
 
-        private static EventContext NewContext(string type, object data, object initiator) {
+        private static EventContext NewContext(object data) {
             EventContext context = new EventContext();
-            context.type = type;
             context.data = data;
-            context.initiator = initiator;
             context.inputEvent = currentInputEvent ?? new InputEvent();
             return context;
         }
@@ -286,79 +186,40 @@ namespace FairyGUI {
             _type = type;
         }
 
-        public string type {
-            get { return _type; }
-        }
-
-        public EventDispatcher owner {
-            get { return _owner; }
-        }
-
         private EventBridge bridge {
             get { return _owner.GetBridge(_type); }
         }
 
         public void AddCapture(EventCallback1 callback) {
-            bridge.AddCapture(callback);
+            EventBridge.Add(bridge.captures, callback);
         }
 
         public void RemoveCapture(EventCallback1 callback) {
-            bridge.RemoveCapture(callback);
+            EventBridge.Remove(bridge.captures, callback);
         }
 
         public void Add(EventCallback1 callback) {
-            bridge.Add(callback);
+            EventBridge.Add(bridge.callbacks, callback);
         }
 
         public void Remove(EventCallback1 callback) {
-            bridge.Remove(callback);
+            EventBridge.Remove(bridge.callbacks, callback);
         }
 
         public void Add(EventCallback0 callback) {
-            bridge.Add(callback);
+            EventBridge.Add(bridge.callbacks, callback);
         }
 
         public void Remove(EventCallback0 callback) {
-            bridge.Remove(callback);
+            EventBridge.Remove(bridge.callbacks, callback);
         }
 
-        /// <summary>Replaces every normal callback with this one (null clears them).</summary>
-        public void Set(EventCallback1 callback) {
-            bridge.callbacks.Clear();
-            if (callback != null) {
-                bridge.Add(callback);
-            }
+        public void Call() {
+            _owner.DispatchEvent(_type, null);
         }
 
-        public void Set(EventCallback0 callback) {
-            bridge.callbacks.Clear();
-            if (callback != null) {
-                bridge.Add(callback);
-            }
-        }
-
-        public void Clear() {
-            bridge.Clear();
-        }
-
-        public bool isEmpty {
-            get { return bridge.isEmpty; }
-        }
-
-        public bool Call() {
-            return _owner.DispatchEvent(_type, null);
-        }
-
-        public bool Call(object data) {
-            return _owner.DispatchEvent(_type, data);
-        }
-
-        public bool BubbleCall() {
-            return _owner.BubbleEvent(_type, null);
-        }
-
-        public bool BubbleCall(object data) {
-            return _owner.BubbleEvent(_type, data);
+        public void Call(object data) {
+            _owner.DispatchEvent(_type, data);
         }
     }
 }

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
 using FairyGUI.Utils;
-using UnityEngine;
 
 namespace FairyGUI {
     public delegate void PlayCompleteCallback();
@@ -24,15 +23,6 @@ namespace FairyGUI {
 
         public Container container {
             get { return (Container)displayObject; }
-        }
-
-        public Container rootContainer {
-            get { return (Container)displayObject; }
-        }
-
-        /// <summary>Only lists have one.</summary>
-        public virtual ScrollPane scrollPane {
-            get { return null; }
         }
 
         // ---- children ----
@@ -60,7 +50,7 @@ namespace FairyGUI {
             if (index < 0 || index > _children.Count) {
                 index = _children.Count;
             }
-            _children.Insert(ClampForSorting(child, index), child);
+            _children.Insert(index, child);
             child.parent = this;
             ChildAdded(child);
             if (onStage) {
@@ -105,19 +95,6 @@ namespace FairyGUI {
             return child;
         }
 
-        public void RemoveChildren() {
-            RemoveChildren(0, -1, false);
-        }
-
-        public void RemoveChildren(int beginIndex, int endIndex, bool dispose) {
-            if (endIndex < 0 || endIndex >= _children.Count) {
-                endIndex = _children.Count - 1;
-            }
-            for (int i = beginIndex; i <= endIndex; ++i) {
-                RemoveChildAt(beginIndex, dispose);
-            }
-        }
-
         internal virtual void ChildAdded(GObject child) {
         }
 
@@ -141,10 +118,6 @@ namespace FairyGUI {
             return _children[index];
         }
 
-        public GObject GetChildById(string id) {
-            return _children.Find(c => c.id == id);
-        }
-
         public GObject[] GetChildren() {
             return _children.ToArray();
         }
@@ -162,7 +135,7 @@ namespace FairyGUI {
             if (index < 0 || index > _children.Count) {
                 index = _children.Count;
             }
-            _children.Insert(ClampForSorting(child, index), child);
+            _children.Insert(index, child);
         }
 
         public bool IsAncestorOf(GObject obj) {
@@ -172,33 +145,6 @@ namespace FairyGUI {
                 }
             }
             return false;
-        }
-
-        /// <summary>
-        /// Keeps children ordered by sortingOrder: a child with one goes after its equals and
-        /// below higher ones; an ordinary child stays below every sorted one.
-        /// </summary>
-        private int ClampForSorting(GObject child, int index) {
-            int lo = 0;
-            int hi = _children.Count;
-            for (int i = 0; i < _children.Count; i++) {
-                int s = _children[i].sortingOrder;
-                if (s > child.sortingOrder) {
-                    hi = i;
-                    break;
-                }
-                if (s < child.sortingOrder) {
-                    lo = i + 1;
-                }
-            }
-            if (child.sortingOrder > 0) {
-                return hi;
-            }
-            return Math.Max(lo, Math.Min(index, hi));
-        }
-
-        internal void ChildSortingOrderChanged(GObject child) {
-            SetChildIndex(child, _children.Count);
         }
 
         // ---- controllers and transitions ----
@@ -221,10 +167,6 @@ namespace FairyGUI {
                 throw new ArgumentOutOfRangeException(nameof(index), "Invalid controller index: " + index + " in " + StageDriver.DisplayName(this) + " (" + _controllers.Count + " controllers)");
             }
             return _controllers[index];
-        }
-
-        public Transition GetTransition(string name) {
-            return _transitions.Find(t => t.name == name);
         }
 
         public Transition GetTransitionAt(int index) {
@@ -267,7 +209,7 @@ namespace FairyGUI {
 
         internal override void DisposeContent() {
             foreach (Transition t in _transitions) {
-                t.Stop(false, false);
+                t.Stop(false);
             }
             for (int i = _children.Count - 1; i >= 0; i--) {
                 if (i >= _children.Count) {
@@ -288,11 +230,7 @@ namespace FairyGUI {
         public string name;
         internal readonly List<string> _pageNames = new List<string>();
         private int _selectedIndex = -1;
-        private int _previousIndex = -1;
         private EventListener _onChanged;
-
-        public Controller() {
-        }
 
         internal Controller(string name, IEnumerable<string> pages, int selected) {
             this.name = name;
@@ -308,10 +246,6 @@ namespace FairyGUI {
             get { return _onChanged ?? (_onChanged = new EventListener(this, "onChanged")); }
         }
 
-        public int pageCount {
-            get { return _pageNames.Count; }
-        }
-
         public int selectedIndex {
             get { return _selectedIndex; }
             set {
@@ -321,7 +255,6 @@ namespace FairyGUI {
                 if (value > _pageNames.Count - 1) {
                     throw new IndexOutOfRangeException("Index out of bounds: " + value + " (controller '" + name + "' of " + (parent != null ? StageDriver.DisplayName(parent) : "?") + " has " + _pageNames.Count + " pages)");
                 }
-                _previousIndex = _selectedIndex;
                 _selectedIndex = value;
                 _onChanged?.Call();
             }
@@ -339,35 +272,8 @@ namespace FairyGUI {
             }
         }
 
-        public int previsousIndex {
-            get { return _previousIndex; }
-        }
-
-        public string previousPage {
-            get { return _previousIndex >= 0 && _previousIndex < _pageNames.Count ? _pageNames[_previousIndex] : null; }
-        }
-
-        public string GetPageName(int index) {
-            return _pageNames[index];
-        }
-
         public bool HasPage(string aName) {
             return _pageNames.IndexOf(aName) != -1;
-        }
-
-        public void AddPage(string aName) {
-            _pageNames.Add(aName ?? string.Empty);
-            if (_selectedIndex == -1) {
-                _selectedIndex = 0;
-            }
-        }
-
-        /// <summary>Selects without raising onChanged.</summary>
-        internal void SetSelectedIndexQuiet(int index) {
-            if (index >= 0 && index < _pageNames.Count) {
-                _previousIndex = _selectedIndex;
-                _selectedIndex = index;
-            }
         }
     }
 
@@ -378,34 +284,21 @@ namespace FairyGUI {
     public class Transition : EventDispatcher {
         public string name;
         public bool invalidateBatchingEveryFrame;
-        public float timeScale = 1;
-        public bool ignoreEngineTimeScale;
 
-        internal float duration;
+        private readonly GComponent _owner;
+        private readonly float _duration;
         private int _totalTimes;
         private int _doneTimes;
         private float _delay;
         private float _elapsed;
         private bool _playing;
-        private bool _paused;
-        private bool _reversed;
         private PlayCompleteCallback _onComplete;
         private readonly List<KeyValuePair<string, TransitionHook>> _hooks = new List<KeyValuePair<string, TransitionHook>>();
 
         internal Transition(GComponent owner, string name, float duration) {
-            this.owner = owner;
+            _owner = owner;
             this.name = name;
-            this.duration = Math.Max(0, duration);
-        }
-
-        public GComponent owner { get; private set; }
-
-        public bool playing {
-            get { return _playing; }
-        }
-
-        public float totalDuration {
-            get { return duration; }
+            _duration = Math.Max(0, duration);
         }
 
         public void Play() {
@@ -418,53 +311,24 @@ namespace FairyGUI {
 
         /// <summary>times -1 (or below 0) plays forever.</summary>
         public void Play(int times, float delay, PlayCompleteCallback onComplete) {
-            Play(times, delay, 0, -1, onComplete);
-        }
-
-        public void Play(int times, float delay, float startTime, float endTime, PlayCompleteCallback onComplete) {
-            Start(times, delay, onComplete, false);
-        }
-
-        public void PlayReverse() {
-            PlayReverse(1, 0, null);
-        }
-
-        public void PlayReverse(PlayCompleteCallback onComplete) {
-            PlayReverse(1, 0, onComplete);
-        }
-
-        public void PlayReverse(int times, float delay, PlayCompleteCallback onComplete) {
-            Start(times, delay, onComplete, true);
-        }
-
-        private void Start(int times, float delay, PlayCompleteCallback onComplete, bool reversed) {
-            Stop(true, true);
+            Stop(true);
             _totalTimes = times == 0 ? 1 : times;
             _doneTimes = 0;
             _delay = Math.Max(0, delay);
             _elapsed = 0;
-            _reversed = reversed;
-            _paused = false;
             _onComplete = onComplete;
             _playing = true;
             FrameDriver.playingTransitions.Add(this);
             FrameDriver.Ensure();
         }
 
-        public void ChangePlayTimes(int value) {
-            _totalTimes = value == 0 ? 1 : value;
-        }
-
-        public void SetPaused(bool paused) {
-            _paused = paused;
-        }
-
         /// <summary>Stops at the end state without calling the completion callback.</summary>
         public void Stop() {
-            Stop(true, false);
+            Stop(false);
         }
 
-        public void Stop(bool setToComplete, bool processCallback) {
+        /// <summary>Ends the play; with processCallback the completion callback is called.</summary>
+        internal void Stop(bool processCallback) {
             if (!_playing) {
                 return;
             }
@@ -485,19 +349,14 @@ namespace FairyGUI {
             }
         }
 
-        public void ClearHooks() {
-            _hooks.Clear();
-        }
-
         internal void Tick(float dt) {
-            if (!_playing || _paused) {
+            if (!_playing) {
                 return;
             }
-            if (owner != null && owner.isDisposed) {
-                Stop(false, false);
+            if (_owner.isDisposed) {
+                Stop(false);
                 return;
             }
-            dt *= timeScale;
             if (_delay > 0) {
                 _delay -= dt;
                 if (_delay > 0) {
@@ -507,8 +366,8 @@ namespace FairyGUI {
                 _delay = 0;
             }
             _elapsed += dt;
-            while (_playing && _elapsed >= duration) {
-                _elapsed -= duration;
+            while (_playing && _elapsed >= _duration) {
+                _elapsed -= _duration;
                 foreach (var h in _hooks.ToArray()) {
                     h.Value();
                 }
@@ -517,14 +376,10 @@ namespace FairyGUI {
                 }
                 _doneTimes++;
                 if (_totalTimes > 0 && _doneTimes >= _totalTimes) {
-                    _playing = false;
-                    FrameDriver.playingTransitions.Remove(this);
-                    PlayCompleteCallback cb = _onComplete;
-                    _onComplete = null;
-                    cb?.Invoke();
+                    Stop(true);
                     return;
                 }
-                if (duration <= 0) {
+                if (_duration <= 0) {
                     return;
                 }
             }

@@ -9,10 +9,7 @@ namespace FairyGUI {
     /// and the events it dispatches. Nothing is drawn.
     /// </summary>
     public class GObject : EventDispatcher {
-        private static uint _idCounter;
-
         public string name = string.Empty;
-        public object data;
 
         private float _x;
         private float _y;
@@ -27,21 +24,14 @@ namespace FairyGUI {
         private float _alpha = 1;
         private bool _visible = true;
         private bool _touchable = true;
-        private bool _grayed;
-        private int _sortingOrder;
         internal bool _disposed;
 
         private EventListener _onClick;
         private EventListener _onTouchBegin;
-        private EventListener _onTouchMove;
-        private EventListener _onTouchEnd;
         private EventListener _onAddedToStage;
         private EventListener _onRemovedFromStage;
-        private EventListener _onPositionChanged;
-        private EventListener _onSizeChanged;
 
         public GObject() {
-            id = "_n" + (++_idCounter);
             displayObject = CreateDisplayObject();
             displayObject.gOwner = this;
         }
@@ -50,7 +40,6 @@ namespace FairyGUI {
             return new DisplayObject();
         }
 
-        public string id { get; private set; }
         public PackageItem packageItem { get; internal set; }
         public GComponent parent { get; internal set; }
         public DisplayObject displayObject { get; private set; }
@@ -94,11 +83,8 @@ namespace FairyGUI {
         }
 
         public void SetXY(float xv, float yv) {
-            if (_x != xv || _y != yv) {
-                _x = xv;
-                _y = yv;
-                _onPositionChanged?.Call();
-            }
+            _x = xv;
+            _y = yv;
         }
 
         public float width {
@@ -117,25 +103,8 @@ namespace FairyGUI {
         }
 
         public void SetSize(float wv, float hv) {
-            SetSize(wv, hv, false);
-        }
-
-        public void SetSize(float wv, float hv, bool ignorePivot) {
-            if (wv < 0) {
-                wv = 0;
-            }
-            if (hv < 0) {
-                hv = 0;
-            }
-            if (_width != wv || _height != hv) {
-                _width = wv;
-                _height = hv;
-                HandleSizeChanged();
-                _onSizeChanged?.Call();
-            }
-        }
-
-        internal virtual void HandleSizeChanged() {
+            _width = Math.Max(0, wv);
+            _height = Math.Max(0, hv);
         }
 
         public float actualWidth {
@@ -149,11 +118,6 @@ namespace FairyGUI {
         public float scaleX {
             get { return _scaleX; }
             set { _scaleX = value; }
-        }
-
-        public float scaleY {
-            get { return _scaleY; }
-            set { _scaleY = value; }
         }
 
         public Vector2 scale {
@@ -174,11 +138,6 @@ namespace FairyGUI {
         public float pivotY {
             get { return _pivotY; }
             set { SetPivot(_pivotX, value, _pivotAsAnchor); }
-        }
-
-        public Vector2 pivot {
-            get { return new Vector2(_pivotX, _pivotY); }
-            set { SetPivot(value.x, value.y, _pivotAsAnchor); }
         }
 
         /// <summary>When true, x/y place the pivot point instead of the top-left corner.</summary>
@@ -215,33 +174,6 @@ namespace FairyGUI {
         public bool touchable {
             get { return _touchable; }
             set { _touchable = value; }
-        }
-
-        public bool grayed {
-            get { return _grayed; }
-            set { _grayed = value; }
-        }
-
-        public bool enabled {
-            get { return !_grayed && _touchable; }
-            set {
-                grayed = !value;
-                touchable = value;
-            }
-        }
-
-        /// <summary>Children with a higher sorting order stay above the others in their parent.</summary>
-        public int sortingOrder {
-            get { return _sortingOrder; }
-            set {
-                if (value < 0) {
-                    value = 0;
-                }
-                if (_sortingOrder != value) {
-                    _sortingOrder = value;
-                    parent?.ChildSortingOrderChanged(this);
-                }
-            }
         }
 
         /// <summary>The text the kind shows (a text field's text, a button's title); null when it has none.</summary>
@@ -337,30 +269,13 @@ namespace FairyGUI {
 
         public GComponent asCom { get { return this as GComponent; } }
         public GButton asButton { get { return this as GButton; } }
-        public GLabel asLabel { get { return this as GLabel; } }
-        public GProgressBar asProgress { get { return this as GProgressBar; } }
-        public GSlider asSlider { get { return this as GSlider; } }
-        public GComboBox asComboBox { get { return this as GComboBox; } }
-        public GTextField asTextField { get { return this as GTextField; } }
-        public GRichTextField asRichTextField { get { return this as GRichTextField; } }
-        public GTextInput asTextInput { get { return this as GTextInput; } }
-        public GLoader asLoader { get { return this as GLoader; } }
-        public GList asList { get { return this as GList; } }
-        public GGraph asGraph { get { return this as GGraph; } }
-        public GGroup asGroup { get { return this as GGroup; } }
-        public GImage asImage { get { return this as GImage; } }
-        public GMovieClip asMovieClip { get { return this as GMovieClip; } }
 
         // ---- events ----
 
         public EventListener onClick { get { return _onClick ?? (_onClick = new EventListener(this, "onClick")); } }
         public EventListener onTouchBegin { get { return _onTouchBegin ?? (_onTouchBegin = new EventListener(this, "onTouchBegin")); } }
-        public EventListener onTouchMove { get { return _onTouchMove ?? (_onTouchMove = new EventListener(this, "onTouchMove")); } }
-        public EventListener onTouchEnd { get { return _onTouchEnd ?? (_onTouchEnd = new EventListener(this, "onTouchEnd")); } }
         public EventListener onAddedToStage { get { return _onAddedToStage ?? (_onAddedToStage = new EventListener(this, "onAddedToStage")); } }
         public EventListener onRemovedFromStage { get { return _onRemovedFromStage ?? (_onRemovedFromStage = new EventListener(this, "onRemovedFromStage")); } }
-        public EventListener onPositionChanged { get { return _onPositionChanged ?? (_onPositionChanged = new EventListener(this, "onPositionChanged")); } }
-        public EventListener onSizeChanged { get { return _onSizeChanged ?? (_onSizeChanged = new EventListener(this, "onSizeChanged")); } }
 
         // ---- coordinates (stage = GRoot space, 750 x 1334) ----
 
@@ -429,22 +344,9 @@ namespace FairyGUI {
             return pt;
         }
 
-        public Rect LocalToGlobal(Rect rect) {
-            return TransformRect(rect, null);
-        }
-
-        public Rect GlobalToLocal(Rect rect) {
-            return GRoot.inst.TransformRect(rect, this);
-        }
-
         public Vector2 LocalToRoot(Vector2 pt, GRoot r) {
             Vector2 g = LocalToGlobal(pt);
             return r != null ? r.GlobalToLocal(g) : g;
-        }
-
-        public Vector2 RootToLocal(Vector2 pt, GRoot r) {
-            Vector2 g = r != null ? r.LocalToGlobal(pt) : pt;
-            return GlobalToLocal(g);
         }
 
         /// <summary>A point of this object's space in targetSpace's (the stage when null).</summary>
@@ -473,26 +375,18 @@ namespace FairyGUI {
 
         /// <summary>Centres the object in its parent (in GRoot when it has none).</summary>
         public void Center() {
-            Center(false);
-        }
-
-        public void Center(bool restraint) {
             GComponent r = parent ?? GRoot.inst;
             SetXY((int)((r.width - width) / 2), (int)((r.height - height) / 2));
-        }
-
-        public void MakeFullScreen() {
-            size = GRoot.inst.size;
         }
 
         // ---- tweens ----
 
         public GTweener TweenMove(Vector2 endValue, float duration) {
-            return GTween.To(xy, endValue, duration).SetTarget(this, TweenPropType.XY);
+            return GTween.Start(new GTweener(this, TweenPropType.XY, xy, endValue, duration));
         }
 
         public GTweener TweenResize(Vector2 endValue, float duration) {
-            return GTween.To(size, endValue, duration).SetTarget(this, TweenPropType.Size);
+            return GTween.Start(new GTweener(this, TweenPropType.Size, size, endValue, duration));
         }
 
         public override string ToString() {

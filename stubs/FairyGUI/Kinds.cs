@@ -5,23 +5,14 @@ using System.Xml.Linq;
 using UnityEngine;
 
 namespace FairyGUI {
-    public enum ButtonMode {
-        Common,
-        Check,
-        Radio
-    }
-
     public enum AutoSizeType {
-        None,
         Both,
-        Height,
-        Shrink,
-        Ellipsis
+        Height
     }
 
     /// <summary>
     /// A component with an optional "title" text, "icon" loader and "button" controller (pages
-    /// up/down). Check and radio buttons toggle selected when clicked and raise onChanged.
+    /// up/down).
     /// </summary>
     public class GButton : GComponent {
         public const string UP = "up";
@@ -33,14 +24,6 @@ namespace FairyGUI {
         private string _title = string.Empty;
         private string _icon;
         private bool _selected;
-        private EventListener _onChanged;
-
-        public ButtonMode mode = ButtonMode.Common;
-        public bool changeStateOnClick = true;
-
-        public EventListener onChanged {
-            get { return _onChanged ?? (_onChanged = new EventListener(this, "onChanged")); }
-        }
 
         public string title {
             get { return _title; }
@@ -67,7 +50,6 @@ namespace FairyGUI {
             }
         }
 
-        /// <summary>Kept for every mode (the views do not say which buttons are check or radio ones).</summary>
         public bool selected {
             get { return _selected; }
             set {
@@ -95,23 +77,6 @@ namespace FairyGUI {
             if (_iconObject != null) {
                 _icon = _iconObject.icon;
             }
-            string m = (string)e.Attribute("mode");
-            if (!string.IsNullOrEmpty(m)) {
-                Enum.TryParse(m, true, out mode);
-            }
-        }
-
-        internal override void BeforeBubble(string type, EventContext context) {
-            if (type == "onClick" && changeStateOnClick) {
-                if (mode == ButtonMode.Check) {
-                    selected = !_selected;
-                    onChanged.Call();
-                } else if (mode == ButtonMode.Radio && !_selected) {
-                    selected = true;
-                    onChanged.Call();
-                }
-            }
-            base.BeforeBubble(type, context);
         }
     }
 
@@ -158,9 +123,6 @@ namespace FairyGUI {
         private string _text = string.Empty;
 
         public AutoSizeType autoSize = AutoSizeType.Both;
-        public Color color = new Color(0, 0, 0, 1);
-        public int fontSize = 24;
-        public bool singleLine;
 
         public override string text {
             get { return _text; }
@@ -174,9 +136,6 @@ namespace FairyGUI {
     /// <summary>An input text field; its events are those of inputTextField.</summary>
     public class GTextInput : GTextField {
         public int caretPosition;
-        public bool editable = true;
-        public string promptText;
-        public int maxLength;
 
         internal override DisplayObject CreateDisplayObject() {
             return new InputTextField();
@@ -186,18 +145,6 @@ namespace FairyGUI {
             get { return (InputTextField)displayObject; }
         }
 
-        public EventListener onChanged {
-            get { return inputTextField.onChanged; }
-        }
-
-        public EventListener onSubmit {
-            get { return inputTextField.onSubmit; }
-        }
-
-        public EventListener onFocusIn {
-            get { return inputTextField.onFocusIn; }
-        }
-
         public EventListener onFocusOut {
             get { return inputTextField.onFocusOut; }
         }
@@ -205,20 +152,18 @@ namespace FairyGUI {
         /// <summary>Gives the field the keyboard focus (StageDriver.Type may then type into it).</summary>
         public void RequestFocus() {
             StageDriver.focus = this;
-            onFocusIn.Call();
         }
     }
 
     /// <summary>
-    /// Shows the content at url: "ui://..." package items (kept as a url only), anything else
-    /// through LoadExternal (Resources by default, overridden by the game's loader).
+    /// Shows the content at url: "ui://..." package items (kept as a url only: they carry no
+    /// pixels here), anything else through LoadExternal (Resources by default, overridden by the
+    /// game's loader).
     /// </summary>
     public class GLoader : GObject {
         private string _url;
         private NTexture _texture;
         private bool _external;
-
-        public Color color = new Color(1, 1, 1, 1);
 
         public string url {
             get { return _url; }
@@ -247,18 +192,9 @@ namespace FairyGUI {
         }
 
         protected void LoadContent() {
-            if (string.IsNullOrEmpty(_url)) {
-                return;
-            }
-            if (_url.StartsWith("ui://", StringComparison.Ordinal)) {
-                LoadFromPackage(_url);
-            } else {
+            if (!string.IsNullOrEmpty(_url) && !_url.StartsWith("ui://", StringComparison.Ordinal)) {
                 LoadExternal();
             }
-        }
-
-        /// <summary>Package images carry no pixels here: only the url is kept.</summary>
-        protected virtual void LoadFromPackage(string itemURL) {
         }
 
         protected virtual void LoadExternal() {
@@ -297,22 +233,11 @@ namespace FairyGUI {
     }
 
     public class GImage : GObject {
-        public Color color = new Color(1, 1, 1, 1);
     }
 
-    /// <summary>A shape, or the holder of a native object (GoWrapper).</summary>
+    /// <summary>A shape, or the holder of a native object (GoWrapper); nothing is drawn.</summary>
     public class GGraph : GObject {
-        public Color color = new Color(1, 1, 1, 1);
-
-        public DisplayObject nativeObject { get; private set; }
-
         public void SetNativeObject(DisplayObject obj) {
-            nativeObject = obj;
-        }
-
-        public void DrawRect(float aWidth, float aHeight, int lineSize, Color lineColor, Color fillColor) {
-            SetSize(aWidth, aHeight);
-            color = fillColor;
         }
     }
 
@@ -338,14 +263,8 @@ namespace FairyGUI {
         private float _elapsed;
         private EventListener _onPlayEnd;
 
-        public float timeScale = 1;
-
         public EventListener onPlayEnd {
             get { return _onPlayEnd ?? (_onPlayEnd = new EventListener(this, "onPlayEnd")); }
-        }
-
-        public int frameCount {
-            get { return DefaultFrameCount; }
         }
 
         public bool playing {
@@ -356,14 +275,6 @@ namespace FairyGUI {
         public int frame {
             get { return _frame; }
             set { _frame = Math.Max(0, Math.Min(value, DefaultFrameCount - 1)); }
-        }
-
-        public void Rewind() {
-            _frame = 0;
-        }
-
-        public void SetPlaySettings() {
-            SetPlaySettings(0, -1, 0, -1);
         }
 
         public void SetPlaySettings(int start, int end, int times, int endAt) {
@@ -380,7 +291,7 @@ namespace FairyGUI {
             if (!_playing || _ended) {
                 return;
             }
-            _elapsed += dt * timeScale;
+            _elapsed += dt;
             while (_elapsed >= DefaultInterval && !_ended) {
                 _elapsed -= DefaultInterval;
                 _frame++;
@@ -402,18 +313,9 @@ namespace FairyGUI {
 
     /// <summary>value between min and max; the "title" child shows the percentage.</summary>
     public class GProgressBar : GComponent {
-        private double _min;
         private double _max = 100;
         private double _value = 50;
         private GObject _titleObject;
-
-        public double min {
-            get { return _min; }
-            set {
-                _min = value;
-                Update(_value);
-            }
-        }
 
         public double max {
             get { return _max; }
@@ -440,14 +342,13 @@ namespace FairyGUI {
             double old = shownValue;
             GTween.Kill(this, TweenPropType.Progress, false);
             _value = value;
-            return GTween.ToDouble(old, _value, duration).SetEase(EaseType.Linear).SetTarget(this, TweenPropType.Progress);
+            return GTween.Start(new GTweener(this, old, _value, duration));
         }
 
         public void Update(double newValue) {
             shownValue = newValue;
             if (_titleObject != null) {
-                double range = _max - _min;
-                double percent = range != 0 ? Math.Min(1, Math.Max(0, (newValue - _min) / range)) : 0;
+                double percent = _max != 0 ? Math.Min(1, Math.Max(0, newValue / _max)) : 0;
                 _titleObject.text = Math.Floor(percent * 100) + "%";
             }
         }
@@ -459,29 +360,6 @@ namespace FairyGUI {
     }
 
     public class GSlider : GComponent {
-        private double _min;
-        private double _max = 100;
-        private double _value = 50;
-        private EventListener _onChanged;
-
-        public EventListener onChanged {
-            get { return _onChanged ?? (_onChanged = new EventListener(this, "onChanged")); }
-        }
-
-        public double min {
-            get { return _min; }
-            set { _min = value; }
-        }
-
-        public double max {
-            get { return _max; }
-            set { _max = value; }
-        }
-
-        public double value {
-            get { return _value; }
-            set { _value = value; }
-        }
     }
 
     public class GScrollBar : GComponent {
@@ -493,26 +371,22 @@ namespace FairyGUI {
     /// </summary>
     public class GComboBox : GComponent {
         protected GList _list;
-        public GComponent dropdown;
+        private GComponent _dropdown;
         protected GObject _titleObject;
-        protected GObject _iconObject;
         private Controller _buttonController;
         private readonly List<string> _items = new List<string>();
         private readonly List<string> _values = new List<string>();
-        private readonly List<string> _icons = new List<string>();
         private int _selectedIndex = -1;
         private bool _itemsUpdated = true;
         private string _title = string.Empty;
         private EventListener _onChanged;
 
-        public int visibleItemCount = 10;
-
         public GComboBox() {
-            dropdown = new GComponent();
-            dropdown.name = "dropdown";
+            _dropdown = new GComponent();
+            _dropdown.name = "dropdown";
             _list = new GList();
             _list.name = "list";
-            dropdown.AddChild(_list);
+            _dropdown.AddChild(_list);
             _list.onClickItem.Add(ClickItem);
         }
 
@@ -534,9 +408,9 @@ namespace FairyGUI {
                 popup?.Dispose();
                 return;
             }
-            dropdown.Dispose();
-            dropdown = (GComponent)popup;
-            dropdown.name = "dropdown";
+            _dropdown.Dispose();
+            _dropdown = (GComponent)popup;
+            _dropdown.name = "dropdown";
             _list = list;
             _list.onClickItem.Add(ClickItem);
         }
@@ -592,17 +466,6 @@ namespace FairyGUI {
             }
         }
 
-        public string[] icons {
-            get { return _icons.ToArray(); }
-            set {
-                _icons.Clear();
-                if (value != null) {
-                    _icons.AddRange(value);
-                }
-                _itemsUpdated = true;
-            }
-        }
-
         public int selectedIndex {
             get { return _selectedIndex; }
             set {
@@ -633,17 +496,12 @@ namespace FairyGUI {
             }
         }
 
-        public bool isOpen {
-            get { return dropdown.parent != null; }
-        }
-
         /// <summary>Fills the popup list: one item per entry, titled by the item, named by its value.</summary>
         protected virtual void RenderDropdownList() {
             _list.RemoveChildrenToPool();
             for (int i = 0; i < _items.Count; i++) {
                 GObject item = _list.AddItemFromPool();
                 item.text = _items[i];
-                item.icon = i < _icons.Count ? _icons[i] : null;
                 item.name = i < _values.Count ? _values[i] : string.Empty;
             }
         }
@@ -653,9 +511,9 @@ namespace FairyGUI {
                 _itemsUpdated = false;
                 RenderDropdownList();
             }
-            dropdown.width = width;
-            root.ShowPopup(dropdown, this);
-            if (dropdown.parent != null) {
+            _dropdown.width = width;
+            root.ShowPopup(_dropdown, this);
+            if (_dropdown.parent != null) {
                 SetState(GButton.DOWN);
             }
         }
@@ -671,8 +529,8 @@ namespace FairyGUI {
         }
 
         private void ClickItem(EventContext context) {
-            if (dropdown.parent is GRoot r) {
-                r.HidePopup(dropdown);
+            if (_dropdown.parent is GRoot r) {
+                r.HidePopup(_dropdown);
             }
             _selectedIndex = int.MinValue;
             selectedIndex = _list.GetChildIndex((GObject)context.data);
@@ -682,15 +540,14 @@ namespace FairyGUI {
         internal override void ConstructExtension(XElement e) {
             _buttonController = GetController("button");
             _titleObject = GetChild("title");
-            _iconObject = GetChild("icon");
             UsePackageDropdown(e);
             UIPackage.ReadComboItems(this, e);
         }
 
         internal override void BeforeBubble(string type, EventContext context) {
             if (type == "onClick") {
-                if (isOpen) {
-                    root.HidePopup(dropdown);
+                if (_dropdown.parent != null) {
+                    root.HidePopup(_dropdown);
                 } else {
                     ShowDropdown();
                 }
@@ -699,10 +556,10 @@ namespace FairyGUI {
         }
 
         internal override void DisposeContent() {
-            if (dropdown.parent != null) {
-                dropdown.RemoveFromParent();
+            if (_dropdown.parent != null) {
+                _dropdown.RemoveFromParent();
             }
-            dropdown.Dispose();
+            _dropdown.Dispose();
             base.DisposeContent();
         }
     }

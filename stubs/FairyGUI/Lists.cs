@@ -6,13 +6,6 @@ namespace FairyGUI {
     public delegate void ListItemRenderer(int index, GObject item);
     public delegate string ListItemProvider(int index);
 
-    public enum ListSelectionMode {
-        Single,
-        Multiple,
-        Multiple_SingleClick,
-        None
-    }
-
     /// <summary>
     /// A list of items made from defaultItem (or itemProvider's url). numItems makes or pools
     /// items, then itemRenderer fills each one. A virtual list here still makes every item, so
@@ -22,64 +15,35 @@ namespace FairyGUI {
         public string defaultItem;
         public ListItemRenderer itemRenderer;
         public ListItemProvider itemProvider;
-        public ListSelectionMode selectionMode = ListSelectionMode.Single;
-        public bool foldInvisibleItems;
 
         private readonly GObjectPool _pool = new GObjectPool(null);
-        private readonly ScrollPane _scrollPane;
+        private readonly ScrollPane _scrollPane = new ScrollPane();
         private bool _virtual;
         private int _numItems;
         private EventListener _onClickItem;
-
-        public GList() {
-            _scrollPane = new ScrollPane(this);
-        }
 
         public EventListener onClickItem {
             get { return _onClickItem ?? (_onClickItem = new EventListener(this, "onClickItem")); }
         }
 
-        public override ScrollPane scrollPane {
+        public ScrollPane scrollPane {
             get { return _scrollPane; }
-        }
-
-        public GObjectPool itemPool {
-            get { return _pool; }
-        }
-
-        public bool isVirtual {
-            get { return _virtual; }
         }
 
         public void SetVirtual() {
             _virtual = true;
         }
 
-        public void SetVirtualAndLoop() {
-            _virtual = true;
-        }
-
         /// <summary>An item from the pool (url, else defaultItem; a plain button when there is neither).</summary>
-        public GObject GetFromPool(string url) {
+        private GObject GetFromPool(string url) {
             if (string.IsNullOrEmpty(url)) {
                 url = defaultItem;
             }
-            GObject obj;
-            if (string.IsNullOrEmpty(url)) {
-                GButton b = new GButton();
-                b.mode = ButtonMode.Radio;
-                obj = b;
-            } else {
-                obj = _pool.GetObject(url);
-            }
+            GObject obj = string.IsNullOrEmpty(url) ? new GButton() : _pool.GetObject(url);
             if (obj != null) {
                 obj.visible = true;
             }
             return obj;
-        }
-
-        public void ReturnToPool(GObject obj) {
-            _pool.ReturnObject(obj);
         }
 
         public GObject AddItemFromPool() {
@@ -96,13 +60,7 @@ namespace FairyGUI {
         }
 
         public void RemoveChildToPoolAt(int index) {
-            GObject child = RemoveChildAt(index);
-            ReturnToPool(child);
-        }
-
-        public void RemoveChildToPool(GObject child) {
-            RemoveChild(child);
-            ReturnToPool(child);
+            _pool.ReturnObject(RemoveChildAt(index));
         }
 
         public void RemoveChildrenToPool() {
@@ -121,7 +79,6 @@ namespace FairyGUI {
         internal override void ChildAdded(GObject child) {
             if (child is GButton b) {
                 b.selected = false;
-                b.changeStateOnClick = false;
             }
         }
 
@@ -166,97 +123,19 @@ namespace FairyGUI {
             }
         }
 
-        public void RefreshVirtualList() {
-            numItems = _numItems;
-        }
-
         public int ChildIndexToItemIndex(int index) {
             return index;
         }
 
-        public int ItemIndexToChildIndex(int index) {
-            return index;
-        }
-
-        /// <summary>The first selected item (a selected button), or -1.</summary>
-        public int selectedIndex {
-            get {
-                for (int i = 0; i < numChildren; i++) {
-                    if (GetChildAt(i) is GButton b && b.selected) {
-                        return i;
-                    }
-                }
-                return -1;
-            }
-            set {
-                if (value >= 0 && value < numChildren) {
-                    if (selectionMode != ListSelectionMode.Multiple) {
-                        ClearSelection();
-                    }
-                    AddSelection(value, false);
-                } else {
-                    ClearSelection();
-                }
-            }
-        }
-
-        public List<int> GetSelection() {
-            var ret = new List<int>();
-            for (int i = 0; i < numChildren; i++) {
-                if (GetChildAt(i) is GButton b && b.selected) {
-                    ret.Add(i);
-                }
-            }
-            return ret;
-        }
-
-        public void AddSelection(int index, bool scrollItToView) {
-            if (selectionMode == ListSelectionMode.None) {
-                return;
-            }
-            if (selectionMode == ListSelectionMode.Single) {
-                ClearSelection();
-            }
-            if (GetChildAt(index) is GButton b) {
-                b.selected = true;
-            }
-        }
-
-        public void RemoveSelection(int index) {
-            if (GetChildAt(index) is GButton b) {
-                b.selected = false;
-            }
-        }
-
-        public void ClearSelection() {
-            foreach (GObject o in GetChildren()) {
-                if (o is GButton b) {
-                    b.selected = false;
-                }
-            }
-        }
-
-        public void ScrollToView(int index) {
-            ScrollToView(index, false, false);
-        }
-
-        public void ScrollToView(int index, bool ani, bool setFirst) {
-            if (index >= 0 && index < numChildren) {
-                _scrollPane.ScrollToView(GetChildAt(index), ani, setFirst);
-            }
-        }
-
         /// <summary>A click on an item: selection, then onClickItem with the item as data.</summary>
         internal void ItemClicked(GObject item) {
-            if (item is GButton b && selectionMode != ListSelectionMode.None) {
-                if (selectionMode == ListSelectionMode.Single) {
-                    if (!b.selected) {
-                        ClearSelection();
-                        b.selected = true;
+            if (item is GButton b && !b.selected) {
+                foreach (GObject o in GetChildren()) {
+                    if (o is GButton other) {
+                        other.selected = false;
                     }
-                } else {
-                    b.selected = !b.selected;
                 }
+                b.selected = true;
             }
             onClickItem.Call(item);
         }
@@ -267,57 +146,23 @@ namespace FairyGUI {
         }
     }
 
-    /// <summary>Scrolling of a list: only the asked position is kept (every item is shown).</summary>
+    /// <summary>Scrolling of a list: nothing scrolls (every item is shown).</summary>
     public class ScrollPane : EventDispatcher {
         public bool touchEffect = true;
-        public bool bouncebackEffect = true;
-        public bool inertiaDisabled;
 
-        internal ScrollPane(GComponent owner) {
-            this.owner = owner;
-        }
-
-        public GComponent owner { get; private set; }
-        public float posX { get; set; }
-        public float posY { get; set; }
-
-        public void ScrollToView(GObject obj) {
-            ScrollToView(obj, false, false);
+        internal ScrollPane() {
         }
 
         public void ScrollToView(GObject obj, bool ani) {
-            ScrollToView(obj, ani, false);
-        }
-
-        public void ScrollToView(GObject obj, bool ani, bool setFirst) {
-            if (obj != null) {
-                posX = obj.x;
-                posY = obj.y;
-            }
-        }
-
-        public void ScrollTop() {
-            posY = 0;
         }
     }
 
     /// <summary>Objects kept for reuse, by their package item url.</summary>
     public class GObjectPool {
         private readonly Dictionary<string, Queue<GObject>> _pool = new Dictionary<string, Queue<GObject>>();
-        private readonly Transform _manager;
 
+        /// <summary>manager: the transform pooled objects would be kept under (nothing is kept there).</summary>
         public GObjectPool(Transform manager) {
-            _manager = manager;
-        }
-
-        public int count {
-            get {
-                int n = 0;
-                foreach (var q in _pool.Values) {
-                    n += q.Count;
-                }
-                return n;
-            }
         }
 
         public void Clear() {
@@ -360,27 +205,18 @@ namespace FairyGUI {
 
     /// <summary>
     /// Swipe detection on host: after a touch begins on it, the first move raises onBegin, each
-    /// move onMove, the end onEnd (position = offset from the start, delta = last step).
+    /// move onMove, the end onEnd (after a move), each with the input event as data.
     /// </summary>
     public class SwipeGesture : EventDispatcher {
-        private Vector2 _startPoint;
         private Vector2 _lastPoint;
-        private bool _touchBegan;
         private bool _started;
         private EventListener _onBegin;
         private EventListener _onMove;
         private EventListener _onEnd;
-        private EventListener _onAction;
-
-        public Vector2 velocity;
-        public Vector2 position;
-        public Vector2 delta;
-        public int actionDistance = 50;
-        public bool snapping;
 
         public SwipeGesture(GObject host) {
             this.host = host;
-            Enable(true);
+            host.onTouchBegin.Add(TouchBegin);
         }
 
         public GObject host { get; private set; }
@@ -388,56 +224,22 @@ namespace FairyGUI {
         public EventListener onBegin { get { return _onBegin ?? (_onBegin = new EventListener(this, "onSwipeBegin")); } }
         public EventListener onMove { get { return _onMove ?? (_onMove = new EventListener(this, "onSwipeMove")); } }
         public EventListener onEnd { get { return _onEnd ?? (_onEnd = new EventListener(this, "onSwipeEnd")); } }
-        public EventListener onAction { get { return _onAction ?? (_onAction = new EventListener(this, "onSwipeAction")); } }
-
-        public void Enable(bool value) {
-            if (host == null) {
-                return;
-            }
-            if (value) {
-                host.onTouchBegin.Add(TouchBegin);
-            } else {
-                host.onTouchBegin.Remove(TouchBegin);
-                if (_touchBegan) {
-                    _touchBegan = false;
-                    StageDriver.stage.onTouchMove.Remove(TouchMove);
-                    StageDriver.stage.onTouchEnd.Remove(TouchEnd);
-                }
-            }
-        }
-
-        public void Dispose() {
-            Enable(false);
-            host = null;
-        }
 
         private void TouchBegin(EventContext context) {
             InputEvent evt = context.inputEvent;
-            _startPoint = host.GlobalToLocal(new Vector2(evt.x, evt.y));
-            _lastPoint = _startPoint;
-            _touchBegan = true;
+            _lastPoint = host.GlobalToLocal(new Vector2(evt.x, evt.y));
             _started = false;
-            velocity = Vector2.zero;
-            position = Vector2.zero;
-            delta = Vector2.zero;
             StageDriver.stage.onTouchMove.Add(TouchMove);
             StageDriver.stage.onTouchEnd.Add(TouchEnd);
         }
 
         private void TouchMove(EventContext context) {
-            if (!_touchBegan || host == null) {
-                return;
-            }
             InputEvent evt = context.inputEvent;
             Vector2 pt = host.GlobalToLocal(new Vector2(evt.x, evt.y));
-            delta = pt - _lastPoint;
-            if (delta.x == 0 && delta.y == 0) {
+            if (pt.x == _lastPoint.x && pt.y == _lastPoint.y) {
                 return;
             }
-            float dt = Time.deltaTime > 0 ? Time.deltaTime : 1f / 60f;
-            velocity = new Vector2(delta.x / dt, delta.y / dt);
             _lastPoint = pt;
-            position = pt - _startPoint;
             if (!_started) {
                 _started = true;
                 onBegin.Call(evt);
@@ -446,22 +248,13 @@ namespace FairyGUI {
         }
 
         private void TouchEnd(EventContext context) {
-            _touchBegan = false;
             StageDriver.stage.onTouchMove.Remove(TouchMove);
             StageDriver.stage.onTouchEnd.Remove(TouchEnd);
-            if (!_started || host == null) {
+            if (!_started) {
                 return;
             }
             _started = false;
-            InputEvent evt = context.inputEvent;
-            Vector2 pt = host.GlobalToLocal(new Vector2(evt.x, evt.y));
-            delta = pt - _lastPoint;
-            _lastPoint = pt;
-            position = pt - _startPoint;
-            onEnd.Call(evt);
-            if (Mathf.Abs(position.x) > actionDistance || Mathf.Abs(position.y) > actionDistance) {
-                onAction.Call(evt);
-            }
+            onEnd.Call(context.inputEvent);
         }
     }
 }

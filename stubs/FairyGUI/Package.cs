@@ -80,10 +80,6 @@ namespace FairyGUI {
             _packages.Remove(pkg);
         }
 
-        public static void RemoveAllPackages() {
-            _packages.Clear();
-        }
-
         public static UIPackage GetByName(string name) {
             return _packages.Find(p => p.name == name);
         }
@@ -92,41 +88,23 @@ namespace FairyGUI {
             return _packages.Find(p => p.id == id);
         }
 
-        public static List<UIPackage> GetPackages() {
-            return new List<UIPackage>(_packages);
-        }
-
         /// <summary>Makes the component (the registered type for its url, else its extension kind), or null.</summary>
         public static GObject CreateObject(string pkgName, string resName) {
-            return CreateObject(pkgName, resName, null);
-        }
-
-        public static GObject CreateObject(string pkgName, string resName, Type userClass) {
             UIPackage pkg = GetByName(pkgName);
             if (pkg == null) {
                 Debug.LogError("FairyGUI: package '" + pkgName + "' is not added (creating " + resName + ")");
                 return null;
             }
-            return pkg.CreateObject(resName, userClass);
+            return pkg.CreateObject(resName);
         }
 
         public static GObject CreateObjectFromURL(string url) {
-            return CreateObjectFromURL(url, null);
-        }
-
-        public static GObject CreateObjectFromURL(string url, Type userClass) {
             PackageItem pi = GetItemByURL(url);
             if (pi == null) {
                 Debug.LogError("FairyGUI: resource not found - " + url);
                 return null;
             }
-            return CreateFromItem(pi, userClass);
-        }
-
-        public static string GetItemURL(string pkgName, string resName) {
-            UIPackage pkg = GetByName(pkgName);
-            PackageItem pi = pkg != null ? pkg.GetItemByName(resName) : null;
-            return pi != null ? "ui://" + pkg.id + pi.id : null;
+            return CreateFromItem(pi);
         }
 
         /// <summary>The item of a url: ui://packageId+itemId or ui://packageName/resName.</summary>
@@ -169,16 +147,12 @@ namespace FairyGUI {
         }
 
         public GObject CreateObject(string resName) {
-            return CreateObject(resName, (Type)null);
-        }
-
-        public GObject CreateObject(string resName, Type userClass) {
             PackageItem pi = GetItemByName(resName);
             if (pi == null) {
                 Debug.LogError("FairyGUI: resource not found - " + resName + " in " + name);
                 return null;
             }
-            return CreateFromItem(pi, userClass);
+            return CreateFromItem(pi);
         }
 
         public PackageItem GetItem(string itemId) {
@@ -195,8 +169,8 @@ namespace FairyGUI {
 
         // ---- building objects from the view ----
 
-        internal static GObject CreateFromItem(PackageItem pi, Type userClass) {
-            GObject obj = userClass != null ? (GObject)Activator.CreateInstance(userClass) : UIObjectFactory.NewObject(pi);
+        internal static GObject CreateFromItem(PackageItem pi) {
+            GObject obj = UIObjectFactory.NewObject(pi);
             obj.packageItem = pi;
             obj.SetSize(pi.width, pi.height);
             obj.ConstructFromResource();
@@ -237,7 +211,7 @@ namespace FairyGUI {
                         Debug.LogError("FairyGUI: " + pkg.name + "/" + owner.name + ": child '" + childName + "' refers to '" + src + "', which is not in an added package");
                         obj = new GComponent();
                     } else {
-                        obj = CreateFromItem(item, null);
+                        obj = CreateFromItem(item);
                     }
                     break;
                 }
@@ -342,11 +316,6 @@ namespace FairyGUI {
             _loaderType = type;
         }
 
-        public static void Clear() {
-            _extensions.Clear();
-            _loaderType = null;
-        }
-
         internal static GObject NewObject(PackageItem pi) {
             Type t;
             if (_extensions.TryGetValue("ui://" + pi.owner.id + pi.id, out t) || _extensions.TryGetValue("ui://" + pi.owner.name + "/" + pi.name, out t)) {
@@ -375,8 +344,5 @@ namespace FairyGUI {
         public static int touchDragSensitivity = 10;
         public static int touchScrollSensitivity = 20;
         public static int clickDragSensitivity = 2;
-        public static NAudioClip buttonSound;
-        public static float buttonSoundVolumeScale = 1f;
-        public static bool bringWindowToFrontOnClick = true;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for FairyGUI: the stage as the host and the tests drive it (StageDriver: Dump, Find, Click, Type, Swipe, Reset).
+// Stand-in for FairyGUI: the stage as the host and the tests drive it (StageDriver: Dump, Find, Click, Type, Swipe).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -65,8 +65,6 @@ namespace FairyGUI {
             }
             if (o is GProgressBar pb) {
                 sb.Append(" value=").Append(Num(pb.shownValue)).Append('/').Append(Num(pb.max));
-            } else if (o is GSlider sl) {
-                sb.Append(" value=").Append(Num(sl.value)).Append('/').Append(Num(sl.max));
             }
             if (o is GComponent com) {
                 foreach (Controller ctrl in com.controllers) {
@@ -166,7 +164,7 @@ namespace FairyGUI {
             Touch(target, new Vector2(x1, y1), new Vector2(x2, y2), 5);
         }
 
-        /// <summary>Types into a text input: the text is set, then onChanged, onSubmit, onFocusOut.</summary>
+        /// <summary>Types into a text input: the text is set, then onFocusOut.</summary>
         public static void Type(GObject obj, string text) {
             GTextInput input = obj as GTextInput;
             if (input == null) {
@@ -182,8 +180,6 @@ namespace FairyGUI {
             try {
                 input.text = text ?? string.Empty;
                 input.caretPosition = input.text.Length;
-                input.onChanged.Call();
-                input.onSubmit.Call();
                 if (focus == input) {
                     focus = null;
                 }
@@ -191,18 +187,6 @@ namespace FairyGUI {
             } finally {
                 EventDispatcher.currentInputEvent = previous;
             }
-        }
-
-        /// <summary>Forgets the whole UI: root, timers, tweens, transitions, packages, bindings.</summary>
-        public static void Reset() {
-            GRoot.ResetRoot();
-            Timers.ResetTimers();
-            FrameDriver.Reset();
-            UIPackage.RemoveAllPackages();
-            UIObjectFactory.Clear();
-            focus = null;
-            stage.RemoveEventListeners();
-            EventDispatcher.currentInputEvent = null;
         }
 
         /// <summary>The object the touch really lands on, or null (and a log line) when it cannot be touched.</summary>
@@ -233,7 +217,7 @@ namespace FairyGUI {
             }
             GRoot r = GRoot.inst;
             if (r.hasAnyPopup && !r.IsInPopup(obj)) {
-                r.HidePopup();
+                r.HidePopup(null);
             }
             if (r.hasModalWindow) {
                 GObject top = obj;
@@ -256,41 +240,27 @@ namespace FairyGUI {
                 while (top.parent != null && !(top.parent is GRoot)) {
                     top = top.parent;
                 }
-                if (top is Window win && win.bringToFontOnClick && !win.isTop && top.parent == r) {
+                if (top is Window win && !win.isTop && top.parent == r) {
                     r.BringToFront(win);
                 }
 
-                var monitors = new List<EventDispatcher>();
                 EventDispatcher.currentInputEvent = NewInput(from);
-                target.Bubble("onTouchBegin", null, monitors);
+                target.Bubble("onTouchBegin");
 
                 for (int k = 1; k <= steps; k++) {
-                    Vector2 p = from + (to - from) * ((float)k / steps);
-                    EventDispatcher.currentInputEvent = NewInput(p);
-                    foreach (EventDispatcher m in monitors.ToArray()) {
-                        m.DispatchEvent("onTouchMove", null, target);
-                    }
-                    stage.DispatchEvent("onTouchMove", null, target);
+                    EventDispatcher.currentInputEvent = NewInput(from + (to - from) * ((float)k / steps));
+                    stage.DispatchEvent("onTouchMove", null);
                 }
 
                 EventDispatcher.currentInputEvent = NewInput(to);
-                var chain = new List<EventDispatcher>();
                 if (!target.isDisposed && target.onStage) {
-                    for (EventDispatcher d = target; d != null; d = d.BubbleParent) {
-                        chain.Add(d);
-                    }
-                    target.Bubble("onTouchEnd", null, null);
+                    target.Bubble("onTouchEnd");
                 }
-                foreach (EventDispatcher m in monitors.ToArray()) {
-                    if (!chain.Contains(m)) {
-                        m.DispatchEvent("onTouchEnd", null, target);
-                    }
-                }
-                stage.DispatchEvent("onTouchEnd", null, target);
+                stage.DispatchEvent("onTouchEnd", null);
 
                 float moved = Math.Max(Math.Abs(to.x - from.x), Math.Abs(to.y - from.y));
                 if (moved <= UIConfig.clickDragSensitivity && !target.isDisposed && target.onStage) {
-                    target.Bubble("onClick", null, null);
+                    target.Bubble("onClick");
                 }
             } finally {
                 EventDispatcher.currentInputEvent = previous;

@@ -7,15 +7,8 @@ namespace FairyGUI {
 
     /// <summary>What a window loads (packages) before its first OnInit.</summary>
     public interface IUISource {
-        string fileName { get; set; }
         bool loaded { get; }
         void Load(UILoadCallback callback);
-    }
-
-    public enum PopupDirection {
-        Auto,
-        Up,
-        Down
     }
 
     /// <summary>
@@ -24,8 +17,6 @@ namespace FairyGUI {
     /// </summary>
     public class GRoot : GComponent {
         private static GRoot _inst;
-
-        public static float contentScaleFactor = 1;
 
         private GGraph _modalLayer;
         private readonly List<GObject> _popups = new List<GObject>();
@@ -47,21 +38,12 @@ namespace FairyGUI {
             get { return _inst; }
         }
 
-        internal static void ResetRoot() {
-            GRoot r = _inst;
-            _inst = null;
-            if (r != null) {
-                r.Dispose();
-            }
-        }
-
         public GRoot() {
             name = "GRoot";
             SetSize(750, 1334);
         }
 
         public bool soundEnabled { get; private set; } = true;
-        public float soundVolume = 1;
 
         public void EnableSound() {
             soundEnabled = true;
@@ -76,7 +58,7 @@ namespace FairyGUI {
                 if (_modalLayer == null) {
                     _modalLayer = new GGraph();
                     _modalLayer.name = "modalLayer";
-                    _modalLayer.DrawRect(width, height, 0, new Color(0, 0, 0, 0), UIConfig.modalLayerColor);
+                    _modalLayer.SetSize(width, height);
                 }
                 return _modalLayer;
             }
@@ -89,14 +71,6 @@ namespace FairyGUI {
         public void ShowWindow(Window win) {
             AddChild(win);
             AdjustModalLayer();
-        }
-
-        public void HideWindow(Window win) {
-            win.Hide();
-        }
-
-        public void HideWindowImmediately(Window win) {
-            HideWindowImmediately(win, false);
         }
 
         public void HideWindowImmediately(Window win, bool dispose) {
@@ -135,22 +109,6 @@ namespace FairyGUI {
             return null;
         }
 
-        public void CloseAllWindows() {
-            foreach (GObject g in GetChildren()) {
-                if (g is Window w) {
-                    HideWindowImmediately(w, false);
-                }
-            }
-        }
-
-        public void CloseAllExceptModals() {
-            foreach (GObject g in GetChildren()) {
-                if (g is Window w && !w.modal) {
-                    HideWindowImmediately(w, false);
-                }
-            }
-        }
-
         /// <summary>Puts the modal layer just below the topmost modal window, or removes it.</summary>
         public void AdjustModalLayer() {
             if (_adjusting) {
@@ -181,16 +139,8 @@ namespace FairyGUI {
 
         // ---- popups ----
 
-        public void ShowPopup(GObject popup) {
-            ShowPopup(popup, null, PopupDirection.Auto);
-        }
-
-        public void ShowPopup(GObject popup, GObject target) {
-            ShowPopup(popup, target, PopupDirection.Auto);
-        }
-
         /// <summary>Adds the popup on top, below target when given; a touch outside closes it.</summary>
-        public void ShowPopup(GObject popup, GObject target, PopupDirection dir) {
+        public void ShowPopup(GObject popup, GObject target) {
             if (_popups.Contains(popup)) {
                 ClosePopup(popup);
             }
@@ -203,22 +153,6 @@ namespace FairyGUI {
             } else {
                 popup.Center();
             }
-        }
-
-        public void TogglePopup(GObject popup) {
-            TogglePopup(popup, null);
-        }
-
-        public void TogglePopup(GObject popup, GObject target) {
-            if (_popups.Contains(popup)) {
-                HidePopup(popup);
-            } else {
-                ShowPopup(popup, target);
-            }
-        }
-
-        public void HidePopup() {
-            HidePopup(null);
         }
 
         /// <summary>Closes that popup (every popup when null).</summary>
@@ -276,17 +210,11 @@ namespace FairyGUI {
     /// </summary>
     public class Window : GComponent {
         private GComponent _contentPane;
-        private GComponent _frame;
         private readonly List<IUISource> _uiSources = new List<IUISource>();
         private bool _inited;
         private bool _loading;
         private bool _inLoadLoop;
         private bool _modal;
-
-        public GObject closeButton;
-        public GObject dragArea;
-        public GObject contentArea;
-        public bool bringToFontOnClick = UIConfig.bringWindowToFrontOnClick;
 
         public GComponent contentPane {
             get { return _contentPane; }
@@ -298,22 +226,11 @@ namespace FairyGUI {
                     RemoveChild(_contentPane);
                 }
                 _contentPane = value;
-                _frame = null;
                 if (_contentPane != null) {
                     AddChild(_contentPane);
                     SetSize(_contentPane.width, _contentPane.height);
-                    _frame = _contentPane.GetChild("frame") as GComponent;
-                    if (_frame != null) {
-                        closeButton = _frame.GetChild("closeButton");
-                        dragArea = _frame.GetChild("dragArea");
-                        contentArea = _frame.GetChild("contentArea");
-                    }
                 }
             }
-        }
-
-        public GComponent frame {
-            get { return _frame; }
         }
 
         public void AddUISource(IUISource source) {
@@ -342,10 +259,6 @@ namespace FairyGUI {
             GRoot.inst.ShowWindow(this);
         }
 
-        public void ShowOn(GRoot r) {
-            r.ShowWindow(this);
-        }
-
         public void Hide() {
             if (isShowing) {
                 DoHideAnimation();
@@ -353,23 +266,7 @@ namespace FairyGUI {
         }
 
         public void HideImmediately() {
-            root.HideWindowImmediately(this);
-        }
-
-        public void CenterOn(GRoot r, bool restraint) {
-            SetXY((int)((r.width - width) / 2), (int)((r.height - height) / 2));
-        }
-
-        public void ToggleStatus() {
-            if (isTop) {
-                HideImmediately();
-            } else {
-                Show();
-            }
-        }
-
-        public void BringToFront() {
-            root.BringToFront(this);
+            root.HideWindowImmediately(this, false);
         }
 
         /// <summary>Loads the UI sources (once), then OnInit.</summary>
@@ -461,15 +358,6 @@ namespace FairyGUI {
 
         private GComponent _ui;
         private bool _created;
-
-        public GComponent ui {
-            get {
-                if (!_created) {
-                    CreateUINow();
-                }
-                return _ui;
-            }
-        }
 
         public void CreateUI() {
             if (_ui != null) {

@@ -16,21 +16,11 @@ namespace GameServer {
     /// address of the GAME_SERVER_URL setting (default http://127.0.0.1:8080), loopback only.
     /// </summary>
     public static class LocalGameServer {
-        public const string UrlSetting = "GAME_SERVER_URL";
-        public const string DefaultUrl = "http://127.0.0.1:8080";
+        private const string UrlSetting = "GAME_SERVER_URL";
+        private const string DefaultUrl = "http://127.0.0.1:8080";
 
         private static HttpListener listener;
         private static Thread thread;
-
-        /// <summary>The base address it answers on while running, else null.</summary>
-        public static string Url { get; private set; }
-
-        private static int requestCount;
-
-        /// <summary>Requests answered since the start.</summary>
-        public static int RequestCount {
-            get { return Volatile.Read(ref requestCount); }
-        }
 
         /// <summary>
         /// Starts on url (null: the GAME_SERVER_URL setting, else DefaultUrl); port 0 picks a free
@@ -60,8 +50,6 @@ namespace GameServer {
                 return null;
             }
             listener = newListener;
-            requestCount = 0;
-            Url = baseUrl;
             thread = new Thread(() => Serve(newListener)) { IsBackground = true, Name = "GameServer" };
             thread.Start();
             return baseUrl;
@@ -73,7 +61,6 @@ namespace GameServer {
             }
             HttpListener old = listener;
             listener = null;
-            Url = null;
             old.Close();
             thread.Join(1000);
             thread = null;
@@ -141,7 +128,6 @@ namespace GameServer {
                     { "params", parameters }
                 };
             }
-            Interlocked.Increment(ref requestCount);
             Write(context.Response, 200, JsonSerializer.Serialize(answer));
         }
 

@@ -15,7 +15,7 @@ namespace Spine {
             }
             Bone bone;
             if (!_bones.TryGetValue(boneName, out bone)) {
-                bone = new Bone(boneName);
+                bone = new Bone();
                 _bones[boneName] = bone;
             }
             return bone;
@@ -24,11 +24,6 @@ namespace Spine {
 
     /// <summary>A bone; its world position is in skeleton space and does not move on its own.</summary>
     public class Bone {
-        public Bone(string name) {
-            Name = name;
-        }
-
-        public string Name { get; private set; }
         public float WorldX { get; set; }
         public float WorldY { get; set; }
     }
@@ -56,13 +51,12 @@ namespace Spine {
         }
     }
 
-    /// <summary>A rectangular image of Width x Height centred at (X, Y) from its bone.</summary>
+    /// <summary>A rectangular image of Width x Height centred at (X, 0) from its bone.</summary>
     public class RegionAttachment : Attachment {
         public RegionAttachment(string name) : base(name) {
         }
 
         public float X { get; set; }
-        public float Y { get; set; }
         public float Width { get; set; }
         public float Height { get; set; }
 
@@ -71,7 +65,7 @@ namespace Spine {
         /// each as x, y, starting at offset and stride floats apart.
         /// </summary>
         public void ComputeWorldVertices(Bone bone, float[] worldVertices, int offset, int stride = 2) {
-            float cx = bone.WorldX + X, cy = bone.WorldY + Y;
+            float cx = bone.WorldX + X, cy = bone.WorldY;
             float hw = Width / 2, hh = Height / 2;
             float[] corners = { cx - hw, cy - hh, cx - hw, cy + hh, cx + hw, cy + hh, cx + hw, cy - hh };
             for (int i = 0; i < 4; i++) {
@@ -85,35 +79,7 @@ namespace Spine {
     public class Event {
     }
 
-    /// <summary>One animation playing on one track of a skeleton animation.</summary>
+    /// <summary>One animation playing on one track of a skeleton animation (only named by the game).</summary>
     public class TrackEntry {
-        internal TrackEntry(int trackIndex, string animationName, bool loop, float delay, float animationEnd) {
-            TrackIndex = trackIndex;
-            AnimationName = animationName;
-            Loop = loop;
-            Delay = delay;
-            AnimationEnd = animationEnd;
-        }
-
-        public int TrackIndex { get; private set; }
-        public string AnimationName { get; private set; }
-        public bool Loop { get; private set; }
-        /// <summary>Seconds to wait before the animation starts.</summary>
-        public float Delay { get; private set; }
-        /// <summary>The animation's duration in seconds.</summary>
-        public float AnimationEnd { get; private set; }
-        /// <summary>Seconds played since the delay ran out.</summary>
-        public float TrackTime { get; internal set; }
-        /// <summary>True once the animation has played to its end at least once.</summary>
-        public bool IsComplete {
-            get { return completions > 0; }
-        }
-
-        internal float elapsed;
-        internal int completions;
-
-        public override string ToString() {
-            return AnimationName;
-        }
     }
 }

@@ -1,24 +1,14 @@
-// Stand-in for UTNotifications (UTNotifications.Manager): shows nothing; it records the local notifications it is asked to schedule and logs each request.
-using System.Collections.Generic;
+// Stand-in for UTNotifications (UTNotifications.Manager): shows nothing; it logs each local notification it is asked to schedule or cancel.
 using UnityEngine;
 
 namespace UTNotifications {
-    /// <summary>A local notification waiting to be shown (stand-in state).</summary>
-    public class ScheduledNotification {
-        public int id;
-        public int triggerInSeconds;
-        public string title;
-        public string text;
-    }
-
     /// <summary>
     /// The local notification manager (Manager.Instance). Notifications are allowed once it is
-    /// initialized; scheduling an id again replaces the earlier notification.
+    /// initialized.
     /// </summary>
     public class Manager {
         private static Manager _instance;
 
-        private readonly List<ScheduledNotification> _scheduled = new List<ScheduledNotification>();
         private bool _initialized;
 
         public static Manager Instance {
@@ -28,11 +18,6 @@ namespace UTNotifications {
                 }
                 return _instance;
             }
-        }
-
-        /// <summary>The notifications scheduled and not cancelled, in order (stand-in state).</summary>
-        public IReadOnlyList<ScheduledNotification> scheduledNotifications {
-            get { return _scheduled; }
         }
 
         public bool Initialize(bool willHandleReceivedNotifications) {
@@ -48,19 +33,11 @@ namespace UTNotifications {
         }
 
         public void ScheduleNotification(int triggerInSeconds, string title, string text, int id) {
-            _scheduled.RemoveAll(n => n.id == id);
-            _scheduled.Add(new ScheduledNotification { id = id, triggerInSeconds = triggerInSeconds, title = title, text = text });
             Debug.Log(string.Format("notifications: schedule {0} in {1}s \"{2}\"", id, triggerInSeconds, text));
         }
 
         public void CancelAllNotifications() {
-            _scheduled.Clear();
             Debug.Log("notifications: cancel all");
-        }
-
-        /// <summary>A new manager, not initialized (stand-in driver, for tests).</summary>
-        public static void Reset() {
-            _instance = null;
         }
     }
 }

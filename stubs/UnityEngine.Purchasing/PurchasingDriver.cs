@@ -9,15 +9,9 @@ namespace UnityEngine.Purchasing {
     /// receipt. A purchase left Pending stays owned until ConfirmPendingPurchase.
     /// </summary>
     public static class PurchasingDriver {
-        public const string DefaultPrice = "$0.99";
+        /// <summary>The localized price of every product.</summary>
+        private const string Price = "$0.99";
 
-        /// <summary>
-        /// Localized prices by product id, as the store console lists them; a product not listed
-        /// costs DefaultPrice (stand-in setting, read at initialization).
-        /// </summary>
-        public static readonly Dictionary<string, string> prices = new Dictionary<string, string>();
-
-        private static Store _store;
         private static bool _approveNext;
 
         /// <summary>Lets the next purchase succeed (tests only).</summary>
@@ -25,29 +19,14 @@ namespace UnityEngine.Purchasing {
             _approveNext = true;
         }
 
-        /// <summary>Products ever bought, pending or confirmed, by id (stand-in state).</summary>
-        public static IReadOnlyList<string> purchasedProductIds {
-            get { return _store != null ? _store.purchased : (IReadOnlyList<string>)Array.Empty<string>(); }
-        }
-
-        /// <summary>No store and no approval (tests only).</summary>
-        public static void Reset() {
-            _store = null;
-            _approveNext = false;
-        }
-
         internal static void Initialize(IStoreListener listener, List<ProductDefinition> definitions) {
             List<Product> products = new List<Product>();
             foreach (ProductDefinition definition in definitions) {
-                string price;
-                if (!prices.TryGetValue(definition.id, out price)) {
-                    price = DefaultPrice;
-                }
-                products.Add(new Product(definition, new ProductMetadata(price)));
+                products.Add(new Product(definition, new ProductMetadata(Price)));
             }
-            _store = new Store(listener, new ProductCollection(products));
+            var store = new Store(listener, new ProductCollection(products));
             Debug.Log("store: initialized with " + products.Count + " products");
-            listener.OnInitialized(_store, _store);
+            listener.OnInitialized(store, store);
         }
 
         private static void NextFrame(Action action) {
@@ -63,7 +42,6 @@ namespace UnityEngine.Purchasing {
             private readonly IStoreListener _listener;
             private readonly ProductCollection _products;
             private int _transactions;
-            internal readonly List<string> purchased = new List<string>();
 
             public Store(IStoreListener listener, ProductCollection products) {
                 _listener = listener;
@@ -87,7 +65,6 @@ namespace UnityEngine.Purchasing {
                     _transactions++;
                     product.transactionID = "stand-in-" + _transactions;
                     product.receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"" + product.definition.id + "\"}";
-                    purchased.Add(product.definition.id);
                     Debug.Log("store: purchased " + product.definition.id);
                     _listener.ProcessPurchase(new PurchaseEventArgs(product));
                 });

@@ -3,21 +3,9 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Text.Json;
 
 namespace UnityEngine {
-    public enum RuntimePlatform {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
-    }
-
     /// <summary>Application settings and paths of this machine.</summary>
     public static class Application {
         private static string _persistentDataPath;
@@ -50,33 +38,13 @@ namespace UnityEngine {
             get { return "1.0.0"; }
         }
 
-        public static RuntimePlatform platform {
-            get {
-                if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows)) {
-                    return RuntimePlatform.WindowsPlayer;
-                }
-                if (RuntimeInformation.IsOSPlatform(OSPlatform.OSX)) {
-                    return RuntimePlatform.OSXPlayer;
-                }
-                return RuntimePlatform.LinuxPlayer;
-            }
-        }
-
         public static int targetFrameRate { get; set; } = -1;
-
-        public static bool isPlaying { get; internal set; }
 
         public static bool isFocused { get; internal set; } = true;
 
         /// <summary>Logs the URL instead of opening it.</summary>
         public static void OpenURL(string url) {
             Debug.Log("OpenURL " + url);
-        }
-
-        internal static void ResetState() {
-            targetFrameRate = -1;
-            isPlaying = false;
-            isFocused = true;
         }
     }
 
@@ -95,10 +63,6 @@ namespace UnityEngine {
             Write(message == null ? "Null" : message.ToString());
         }
 
-        public static void Log(object message, Object context) {
-            Log(message);
-        }
-
         public static void LogFormat(string format, params object[] args) {
             Write(string.Format(format, args));
         }
@@ -107,20 +71,8 @@ namespace UnityEngine {
             Write("Warning: " + message);
         }
 
-        public static void LogWarningFormat(string format, params object[] args) {
-            LogWarning(string.Format(format, args));
-        }
-
         public static void LogError(object message) {
             Write("Error: " + message);
-        }
-
-        public static void LogError(object message, Object context) {
-            LogError(message);
-        }
-
-        public static void LogErrorFormat(string format, params object[] args) {
-            LogError(string.Format(format, args));
         }
 
         public static void LogException(Exception exception) {
@@ -130,14 +82,11 @@ namespace UnityEngine {
 
     /// <summary>Frame time, set by EngineLoop.Step.</summary>
     public static class Time {
-        private static Stopwatch clock = Stopwatch.StartNew();
+        private static readonly Stopwatch clock = Stopwatch.StartNew();
 
         /// <summary>Seconds of game time of this frame (unscaledDeltaTime * timeScale).</summary>
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        /// <summary>Game time since the start, at the beginning of this frame.</summary>
-        public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
         /// <summary>The largest deltaTime a real-time paced frame gets.</summary>
@@ -152,28 +101,12 @@ namespace UnityEngine {
             frameCount++;
             unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
-            time += deltaTime;
-            unscaledTime += dt;
-        }
-
-        internal static void Reset() {
-            clock = Stopwatch.StartNew();
-            deltaTime = 0;
-            unscaledDeltaTime = 0;
-            time = 0;
-            unscaledTime = 0;
-            frameCount = 0;
-            timeScale = 1f;
         }
     }
 
     /// <summary>Input as the console host gives it: no touches.</summary>
     public static class Input {
         public static bool multiTouchEnabled { get; set; } = true;
-        public static Vector3 mousePosition { get; set; }
-        public static int touchCount {
-            get { return 0; }
-        }
     }
 
     /// <summary>The screen: a 750 x 1334 phone.</summary>
@@ -226,10 +159,6 @@ namespace UnityEngine {
             Set(key, value);
         }
 
-        public static void SetFloat(string key, float value) {
-            Set(key, (double)value);
-        }
-
         public static void SetString(string key, string value) {
             Set(key, value ?? "");
         }
@@ -241,33 +170,11 @@ namespace UnityEngine {
             return defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f) {
-            if (Data.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number) {
-                return (float)e.GetDouble();
-            }
-            return defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "") {
             if (Data.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String) {
                 return e.GetString();
             }
             return defaultValue;
-        }
-
-        public static bool HasKey(string key) {
-            return Data.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key) {
-            if (Data.Remove(key)) {
-                Save();
-            }
-        }
-
-        public static void DeleteAll() {
-            Data.Clear();
-            Save();
         }
 
         /// <summary>Writes the settings to disk (every change is written at once too).</summary>

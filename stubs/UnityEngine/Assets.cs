@@ -6,8 +6,6 @@ using System.Text;
 
 namespace UnityEngine {
     public enum TextureFormat {
-        Alpha8 = 1,
-        RGB24 = 3,
         RGBA32 = 4,
         ARGB32 = 5
     }
@@ -15,13 +13,6 @@ namespace UnityEngine {
     /// <summary>A text or binary file from Resources.</summary>
     public class TextAsset : Object {
         private readonly byte[] _bytes;
-
-        public TextAsset() : this("") {
-        }
-
-        public TextAsset(string text) {
-            _bytes = Encoding.UTF8.GetBytes(text ?? "");
-        }
 
         internal TextAsset(string name, byte[] bytes) {
             this.name = name;
@@ -69,11 +60,8 @@ namespace UnityEngine {
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) {
             _width = Math.Max(0, width);
             _height = Math.Max(0, height);
-            format = textureFormat;
             pixels = new byte[_width * _height * 4];
         }
-
-        public TextureFormat format { get; private set; }
 
         public void Apply() {
         }
@@ -177,9 +165,6 @@ namespace UnityEngine {
             _width = width;
             _height = height;
         }
-
-        public void Release() {
-        }
     }
 
     /// <summary>
@@ -188,10 +173,6 @@ namespace UnityEngine {
     /// </summary>
     public static class Resources {
         private static readonly string[] imageExtensions = { ".png", ".jpg", ".jpeg" };
-
-        public static Object Load(string path) {
-            return Load(path, typeof(Object));
-        }
 
         public static T Load<T>(string path) where T : Object {
             return (T)Load(path, typeof(T));

@@ -18,7 +18,7 @@ namespace UnityEngine {
 
         private static readonly List<GameObject> objects = new List<GameObject>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        private static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
+        private static readonly List<Object> destroyQueue = new List<Object>();
         private static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
         private static readonly Dictionary<string, Action<GameObject>> prefabs = new Dictionary<string, Action<GameObject>>();
         private static readonly Dictionary<string, GameObject> templates = new Dictionary<string, GameObject>();
@@ -31,22 +31,10 @@ namespace UnityEngine {
         private static bool paused;
         private static Scene activeScene;
 
-        internal static readonly Scene DontDestroyOnLoadScene = new Scene("DontDestroyOnLoad", -1, -1);
+        internal static readonly Scene DontDestroyOnLoadScene = new Scene(-1, -1);
 
         internal static Scene ActiveScene {
             get { return activeScene; }
-        }
-
-        internal static Scene SceneForNewObjects {
-            get { return activeScene; }
-        }
-
-        internal static bool CreatingTemplate {
-            get { return creatingTemplate; }
-        }
-
-        internal static int SceneCount {
-            get { return scenes.Count; }
         }
 
         /// <summary>Adds a scene; its build index is the order of registration.</summary>
@@ -68,7 +56,6 @@ namespace UnityEngine {
             if (scenes.Count == 0) {
                 throw new InvalidOperationException("EngineLoop.Start: no scene registered");
             }
-            Application.isPlaying = true;
             LoadSceneNow(0);
         }
 
@@ -93,7 +80,7 @@ namespace UnityEngine {
                 }
             }
             CallStarted("Update");
-            RunCoroutines(false);
+            RunCoroutines();
             Action handlers = onUpdate;
             if (handlers != null) {
                 foreach (Action h in handlers.GetInvocationList()) {
@@ -107,7 +94,6 @@ namespace UnityEngine {
             CallStarted("LateUpdate");
             GUI.labels.Clear();
             CallStarted("OnGUI");
-            RunCoroutines(true);
             ProcessDestroyQueue();
             if (pendingLoads.Count > 0) {
                 var loads = new List<int>(pendingLoads);
@@ -166,32 +152,6 @@ namespace UnityEngine {
         public static void Quit() {
             Broadcast("OnApplicationQuit", null);
             DestroyAll();
-            Application.isPlaying = false;
-        }
-
-        /// <summary>Tears everything down: objects, scenes, prefabs, events, time, PlayerPrefs cache.</summary>
-        public static void Reset() {
-            DestroyAll();
-            coroutines.Clear();
-            destroyQueue.Clear();
-            scenes.Clear();
-            prefabs.Clear();
-            templates.Clear();
-            pendingLoads.Clear();
-            batchAwake.Clear();
-            batchDepth = 0;
-            creatingTemplate = false;
-            paused = false;
-            activeScene = default(Scene);
-            onUpdate = null;
-            SceneManager.ClearEvents();
-            Application.ResetState();
-            Time.Reset();
-            PlayerPrefs.ClearCache();
-            RenderTexture.active = null;
-            GUI.labels.Clear();
-            Physics2D.Clear();
-            Input.multiTouchEnabled = true;
         }
 
         // ---- objects ----
@@ -311,15 +271,16 @@ namespace UnityEngine {
             }
         }
 
-        internal static void QueueDestroy(Object obj, float t) {
-            destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + Math.Max(0f, t)));
+        /// <summary>Destroyed at the end of the frame.</summary>
+        internal static void QueueDestroy(Object obj) {
+            destroyQueue.Add(obj);
         }
 
         private static void ProcessDestroyQueue() {
-            var due = destroyQueue.FindAll(p => p.Value <= Time.time);
-            destroyQueue.RemoveAll(p => p.Value <= Time.time);
-            foreach (var p in due) {
-                DestroyNow(p.Key);
+            var due = new List<Object>(destroyQueue);
+            destroyQueue.Clear();
+            foreach (Object obj in due) {
+                DestroyNow(obj);
             }
         }
 
@@ -473,13 +434,13 @@ namespace UnityEngine {
             Scene old = activeScene;
             if (old.IsValid()) {
                 foreach (GameObject go in objects.ToArray()) {
-                    if (!go.destroyed && go.scene == old && ReferenceEquals(go.transform.parent, null)) {
+                    if (!go.destroyed && go.scene.Equals(old) && ReferenceEquals(go.transform.parent, null)) {
                         DestroyGameObject(go);
                     }
                 }
                 SceneManager.RaiseUnloaded(old);
             }
-            var scene = new Scene(scenes[index].Key, index, ++sceneHandles);
+            var scene = new Scene(index, ++sceneHandles);
             activeScene = scene;
             BeginBatch();
             try {
@@ -518,22 +479,14 @@ namespace UnityEngine {
             }
         }
 
-        private static void RunCoroutines(bool endOfFrame) {
-            var ran = new HashSet<Coroutine>();
-            bool progress = true;
-            // Repeats so that a coroutine waiting for one that ends in this pass resumes in it too.
-            while (progress) {
-                progress = false;
-                foreach (Coroutine c in coroutines.ToArray()) {
-                    if (c.done || ran.Contains(c) || !c.Ready(endOfFrame)) {
-                        continue;
-                    }
-                    ran.Add(c);
-                    c.Run();
-                    if (c.done) {
-                        coroutines.Remove(c);
-                        progress = true;
-                    }
+        private static void RunCoroutines() {
+            foreach (Coroutine c in coroutines.ToArray()) {
+                if (!c.Ready()) {
+                    continue;
+                }
+                c.Run();
+                if (c.done) {
+                    coroutines.Remove(c);
                 }
             }
         }

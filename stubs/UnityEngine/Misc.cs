@@ -3,15 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
     public enum TextAnchor {
-        UpperLeft = 0,
-        UpperCenter = 1,
-        UpperRight = 2,
-        MiddleLeft = 3,
-        MiddleCenter = 4,
-        MiddleRight = 5,
-        LowerLeft = 6,
-        LowerCenter = 7,
-        LowerRight = 8
+        UpperLeft = 0
     }
 
     public class GUIStyleState {
@@ -36,43 +28,16 @@ namespace UnityEngine {
         public static void Label(Rect position, string text, GUIStyle style) {
             labels.Add(text);
         }
-
-        public static void Label(Rect position, string text) {
-            labels.Add(text);
-        }
     }
 
-    /// <summary>2D physics settings: which layer pairs ignore each other.</summary>
+    /// <summary>2D physics settings (no physics runs, so nothing is kept).</summary>
     public static class Physics2D {
-        private static readonly HashSet<long> ignored = new HashSet<long>();
-
-        private static long Key(int a, int b) {
-            return a < b ? ((long)a << 32) | (uint)b : ((long)b << 32) | (uint)a;
-        }
-
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) {
-            if (ignore) {
-                ignored.Add(Key(layer1, layer2));
-            } else {
-                ignored.Remove(Key(layer1, layer2));
-            }
         }
-
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) {
-            return ignored.Contains(Key(layer1, layer2));
-        }
-
-        internal static void Clear() {
-            ignored.Clear();
-        }
-    }
-
-    /// <summary>Base of 2D colliders.</summary>
-    public class Collider2D : Behaviour {
     }
 
     /// <summary>A polygon collider: it keeps its paths (no physics runs).</summary>
-    public class PolygonCollider2D : Collider2D {
+    public class PolygonCollider2D : Behaviour {
         private readonly List<Vector2[]> paths = new List<Vector2[]>();
 
         public int pathCount {

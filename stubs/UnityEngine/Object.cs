@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): Object, GameObject, Component, Transform, Behaviour.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine {
@@ -37,10 +36,6 @@ namespace UnityEngine {
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o) {
-            return !IsNull(o);
-        }
-
         public override bool Equals(object other) {
             return other is Object o ? this == o : (other == null && IsNull(this));
         }
@@ -51,14 +46,10 @@ namespace UnityEngine {
 
         /// <summary>Destroys the object at the end of the frame (or after t seconds of game time).</summary>
         public static void Destroy(Object obj) {
-            Destroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t) {
             if (IsNull(obj)) {
                 return;
             }
-            EngineLoop.QueueDestroy(obj, t);
+            EngineLoop.QueueDestroy(obj);
         }
 
         public static void DestroyImmediate(Object obj) {
@@ -76,60 +67,26 @@ namespace UnityEngine {
             go.transform.root.gameObject.SetScene(EngineLoop.DontDestroyOnLoadScene);
         }
 
-        public static T FindObjectOfType<T>() where T : Object {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static Object FindObjectOfType(Type type) {
-            foreach (GameObject go in EngineLoop.LiveObjects()) {
-                if (!go.activeInHierarchy) {
-                    continue;
-                }
-                if (type.IsInstanceOfType(go)) {
-                    return go;
-                }
-                foreach (Component c in go.components) {
-                    if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) {
-                        return c;
-                    }
-                }
-            }
-            return null;
-        }
-
         /// <summary>
         /// Clones a GameObject (or the GameObject of a component and returns the clone's component of
         /// the same type). A registered prefab is cloned by running its build on the new object.
         /// </summary>
         public static T Instantiate<T>(T original) where T : Object {
-            return (T)Instantiate((Object)original);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object {
-            T clone = Instantiate(original);
-            GameObject go = clone as GameObject ?? (clone as Component)?.gameObject;
-            if (go != null) {
-                go.transform.SetParent(parent);
-            }
-            return clone;
-        }
-
-        public static Object Instantiate(Object original) {
             if (IsNull(original)) {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
             if (original is GameObject go) {
-                return EngineLoop.CloneGameObject(go);
+                return (T)(Object)EngineLoop.CloneGameObject(go);
             }
             if (original is Component comp) {
                 GameObject clone = EngineLoop.CloneGameObject(comp.gameObject);
                 int index = comp.gameObject.components.FindAll(c => c.GetType() == comp.GetType()).IndexOf(comp);
                 List<Component> same = clone.components.FindAll(c => c.GetType() == comp.GetType());
-                return index >= 0 && index < same.Count ? same[index] : clone.GetComponent(comp.GetType());
+                return (T)(Object)(index >= 0 && index < same.Count ? same[index] : clone.GetComponent(comp.GetType()));
             }
             Object copy = (Object)original.MemberwiseClone();
             copy.name = original.name + "(Clone)";
-            return copy;
+            return (T)copy;
         }
     }
 
@@ -143,12 +100,9 @@ namespace UnityEngine {
         internal Action<GameObject> prefabBuild;
         internal bool isPrefabTemplate;
 
-        public GameObject() : this("New Game Object") {
-        }
-
         public GameObject(string name) {
             this.name = name;
-            scene = EngineLoop.SceneForNewObjects;
+            scene = EngineLoop.ActiveScene;
             var t = new Transform();
             t.gameObject = this;
             components.Add(t);
@@ -163,10 +117,6 @@ namespace UnityEngine {
 
         public Transform transform {
             get { return (Transform)components[0]; }
-        }
-
-        public GameObject gameObject {
-            get { return this; }
         }
 
         public bool activeSelf {
@@ -233,39 +183,6 @@ namespace UnityEngine {
             return null;
         }
 
-        public Component GetComponent(string type) {
-            foreach (Component c in components) {
-                if (!c.destroyed && c.GetType().Name == type) {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public T[] GetComponents<T>() {
-            var list = new List<T>();
-            foreach (Component c in components) {
-                if (!c.destroyed && c is T t) {
-                    list.Add(t);
-                }
-            }
-            return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>() {
-            T own = GetComponent<T>();
-            if (own != null) {
-                return own;
-            }
-            foreach (Transform child in transform.children) {
-                T found = child.gameObject.GetComponentInChildren<T>();
-                if (found != null) {
-                    return found;
-                }
-            }
-            return default(T);
-        }
-
         /// <summary>Finds a live, active object by name (or a path "a/b" below a root).</summary>
         public static GameObject Find(string name) {
             if (string.IsNullOrEmpty(name)) {
@@ -315,55 +232,27 @@ namespace UnityEngine {
             }
         }
 
-        public string tag { get; set; } = "Untagged";
-
         public T GetComponent<T>() {
             return gameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type) {
-            return gameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>() {
-            return gameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>() {
-            return gameObject.GetComponentInChildren<T>();
-        }
-
-        public T AddComponent<T>() where T : Component {
-            return gameObject.AddComponent<T>();
         }
     }
 
     /// <summary>
     /// Position, scale and hierarchy. Points are transformed by position and scale (no rotation).
     /// </summary>
-    public class Transform : Component, System.Collections.IEnumerable {
+    public class Transform : Component {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform _parent;
 
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
-        public Vector3 localEulerAngles { get; set; }
 
         public Transform parent {
             get { return _parent; }
-            set { SetParent(value); }
         }
 
         public Transform root {
             get { return _parent == null ? this : _parent.root; }
-        }
-
-        public int childCount {
-            get { return children.Count; }
-        }
-
-        public Transform GetChild(int index) {
-            return children[index];
         }
 
         public Transform Find(string n) {
@@ -373,10 +262,6 @@ namespace UnityEngine {
                 }
             }
             return null;
-        }
-
-        public void SetParent(Transform p) {
-            SetParent(p, true);
         }
 
         /// <summary>Re-parents; with worldPositionStays the world position is kept.</summary>
@@ -401,13 +286,6 @@ namespace UnityEngine {
             }
         }
 
-        public Vector3 lossyScale {
-            get {
-                Vector3 s = localScale;
-                return _parent == null ? s : Vector3.Scale(_parent.lossyScale, s);
-            }
-        }
-
         public Vector3 position {
             get { return _parent == null ? localPosition : _parent.TransformPoint(localPosition); }
             set { localPosition = _parent == null ? value : _parent.InverseTransformPoint(value); }
@@ -428,16 +306,8 @@ namespace UnityEngine {
             return new Vector3(Div(d.x, localScale.x), Div(d.y, localScale.y), Div(d.z, localScale.z));
         }
 
-        public Vector3 InverseTransformPoint(float x, float y, float z) {
-            return InverseTransformPoint(new Vector3(x, y, z));
-        }
-
         private static float Div(float a, float b) {
             return b == 0 ? 0 : a / b;
-        }
-
-        public System.Collections.IEnumerator GetEnumerator() {
-            return new List<Transform>(children).GetEnumerator();
         }
     }
 

@@ -34,10 +34,6 @@ namespace GameLib.NotificationCenter
 
         public void Register(string name, object owner, NotificationDelegate handler)
         {
-            if (name == null || handler == null)
-            {
-                return;
-            }
             _registrations.Add(new Registration { name = name, owner = owner, handler = handler });
         }
 
@@ -78,7 +74,7 @@ namespace GameLib.NotificationCenter
                 UnityEngine.Debug.Log("NotificationCenter.Post " + name);
             }
 
-            NotificationMessage message = new NotificationMessage(name, source, userInfo);
+            NotificationMessage message = new NotificationMessage(source, userInfo);
             foreach (Registration registration in _registrations.ToArray())
             {
                 // A handler removed by an earlier handler of this post is skipped.
