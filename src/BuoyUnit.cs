@@ -4,8 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// One unlocked blade: a BuoyNode in worldNode that shears by itself once every
-/// FishData.speed / BuoyData.speed seconds, so it earns BuoyData.speed sheep outputs per
-/// FishData.speed seconds, as EducationData.getOfflineOutputByTime counts it.
+/// FishData.speed / multipleSpeed / BuoyData.speed seconds (the boosted wool time), so without a
+/// boost it earns BuoyData.speed sheep outputs per FishData.speed seconds, as
+/// EducationData.getOfflineOutputByTime counts it.
 /// </summary>
 public class BuoyUnit : UnitNode
 {
@@ -34,7 +35,7 @@ public class BuoyUnit : UnitNode
     /// </summary>
     public override void update(float dt)
     {
-        double interval = unitMgr.mainData.fishData.speed / data.speed;
+        double interval = unitMgr.mainData.fishData.speed / unitMgr.mainData.multipleSpeed / data.speed;
         _currentDelay += dt;
         int count = (int)(_currentDelay / interval);
         if (count <= 0)

@@ -203,7 +203,7 @@ public static class ObjectConvert
 
         if (number < 1000)
         {
-            return sign + Math.Floor(number).ToString("0", CultureInfo.InvariantCulture);
+            return sign + Math.Min(999, Math.Floor(number * (1 + 1e-12))).ToString("0", CultureInfo.InvariantCulture);
         }
 
         int power = 0;

@@ -79,8 +79,8 @@ public class OfflineRewardWindow : PopupWindow<OfflineRewardUI.OfflineRewardMain
 
     private void reloadAdBtnStatus(NotificationMessage msg = null)
     {
-        // Shows gemRate times the base amount, so with gemRate 5 and 200 gold it shows 1000.
-        double addGold = DataHandler<OfflineDataHandler>.Instance.offlineConfig.gemRate * _addGold;
+        // Shows adsRate times the base amount, so with adsRate 5 and 200 gold it shows 1000.
+        double addGold = DataHandler<OfflineDataHandler>.Instance.offlineConfig.adsRate * _addGold;
 
         mainNode.adapterNode.mainNode.doubleBtn.title =
             string.Format(Common.LocalizedStringForKey("get X5 {0}"), addGold.toMPString());

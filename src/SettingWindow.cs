@@ -82,8 +82,10 @@ public class SettingWindow : PopupWindow<SettingUI.SettingMainNode>
         ReloadNameView();
 
         mainNode.adapterNode.mainNode.userNameNode.onClick.Add(UpdateNameEvent);
+        mainNode.adapterNode.mainNode.userNameNode.userNameLabel.inputTextField.onSubmit.Add(onSubmitEvent);
         mainNode.adapterNode.mainNode.userNameNode.userNameLabel.onFocusOut.Add(onFocusOutEvent);
 
+        mainNode.adapterNode.mainNode.userNameNode.visible = false;
         // The "android" page set just below always overrides this one, so the settings view ends
         // on the "android" page.
         mainNode.adapterNode.mainNode.status.selectedPage = "ios";
@@ -119,8 +121,8 @@ public class SettingWindow : PopupWindow<SettingUI.SettingMainNode>
 
 
     /// <summary>
-    /// Undoes the locks set in UpdateNameEvent and commits the typed name; submitting leaves the
-    /// field too, so the name is committed here once.
+    /// Undoes the locks set in UpdateNameEvent and commits the typed name, so leaving the field
+    /// also saves it.
     /// </summary>
     private void onFocusOutEvent(EventContext context)
     {

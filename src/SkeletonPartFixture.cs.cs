@@ -158,24 +158,24 @@ public class SkeletonPartFixture
 
         if (checkName.equals(baseName))
         {
-            return "body";
+            return Lowercase.Body;
         }
         var bodyName = "images/" + baseName;
         if (checkName.equals(bodyName))
         {
-            return "body";
+            return Lowercase.Body;
         }
 
         var otherName = "images/" + baseName + "Useless";
         if (checkName.equals(otherName))
         {
-            return "other";
+            return Lowercase.Other;
         }
 
         var otherName1 = baseName + "Useless";
         if (checkName.equals(otherName1))
         {
-            return "other";
+            return Lowercase.Other;
         }
         return null;
     }

@@ -107,11 +107,11 @@ namespace GamePurchasing
         }
 
         /// <summary>
-        /// Would open the device's mail composer; this build only logs the mail.
+        /// Opens the device's mail composer with a mailto: address; the titles are the composer's own.
         /// </summary>
         public void SendMail(string subject, string recipient, string body, string sendTitle, string cancelTitle, string okTitle)
         {
-            Debug.Log(string.Format("SendMail to \"{0}\" subject \"{1}\" body \"{2}\"", recipient, subject, body));
+            Application.OpenURL("mailto:" + recipient + "?subject=" + Uri.EscapeDataString(subject) + "&body=" + Uri.EscapeDataString(body));
         }
 
         /// <summary>

@@ -66,7 +66,12 @@ namespace FairyGUI {
 
     /// <summary>The edit field of a GTextInput: it carries the input events.</summary>
     public class InputTextField : DisplayObject {
+        private EventListener _onSubmit;
         private EventListener _onFocusOut;
+
+        public EventListener onSubmit {
+            get { return _onSubmit ?? (_onSubmit = new EventListener(this, "onSubmit")); }
+        }
 
         public EventListener onFocusOut {
             get { return _onFocusOut ?? (_onFocusOut = new EventListener(this, "onFocusOut")); }

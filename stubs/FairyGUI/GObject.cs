@@ -171,6 +171,17 @@ namespace FairyGUI {
             set { _visible = value; }
         }
 
+        /// <summary>The display gear of the view: shown only while this controller is on one of these pages.</summary>
+        internal Controller gearController;
+        internal string[] gearPages;
+
+        /// <summary>Shown on the stage: visible, and its display gear's controller on one of its pages.</summary>
+        internal bool internalVisible {
+            get {
+                return _visible && (gearController == null || Array.IndexOf(gearPages, gearController.selectedPage) >= 0);
+            }
+        }
+
         public bool touchable {
             get { return _touchable; }
             set { _touchable = value; }

@@ -177,7 +177,10 @@ namespace FairyGUI {
             return obj;
         }
 
-        /// <summary>Adds the item's controllers, children (in order) and transitions to com.</summary>
+        /// <summary>
+        /// Adds the item's controllers, children (in order, each with its display gear:
+        /// &lt;gearDisplay controller="" pages="page,..."/&gt;) and transitions to com.
+        /// </summary>
         internal static void BuildComponent(GComponent com, PackageItem pi) {
             XElement e = pi.xml;
             foreach (XElement c in e.Elements("controller")) {
@@ -191,7 +194,12 @@ namespace FairyGUI {
                 com.AddController(new Controller((string)c.Attribute("name") ?? string.Empty, names, index));
             }
             foreach (XElement c in e.Elements("child")) {
-                com.AddChild(CreateChild(c, pi));
+                GObject child = com.AddChild(CreateChild(c, pi));
+                XElement gear = c.Element("gearDisplay");
+                if (gear != null) {
+                    child.gearController = com.GetController((string)gear.Attribute("controller"));
+                    child.gearPages = ((string)gear.Attribute("pages") ?? string.Empty).Split(',').Select(s => s.Trim()).ToArray();
+                }
             }
             foreach (XElement t in e.Elements("transition")) {
                 com._transitions.Add(new Transition(com, (string)t.Attribute("name") ?? string.Empty, ReadFloat(t, "duration", 0.5f)));

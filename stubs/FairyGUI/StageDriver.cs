@@ -49,7 +49,7 @@ namespace FairyGUI {
         }
 
         private static void DumpObject(GObject o, int depth, StringBuilder sb) {
-            if (!o.visible) {
+            if (!o.internalVisible) {
                 return;
             }
             sb.Append(' ', depth * 2).Append(DisplayName(o)).Append(" [").Append(Kind(o)).Append(']');
@@ -111,7 +111,7 @@ namespace FairyGUI {
             GObject first = null;
             foreach (GObject child in parent.GetChildren()) {
                 if (DisplayName(child) == seg) {
-                    if (child.visible) {
+                    if (child.internalVisible) {
                         return child;
                     }
                     if (first == null) {
@@ -164,7 +164,7 @@ namespace FairyGUI {
             Touch(target, new Vector2(x1, y1), new Vector2(x2, y2), 5);
         }
 
-        /// <summary>Types into a text input: the text is set, then onFocusOut.</summary>
+        /// <summary>Types into a text input: the text is set, then onSubmit, onFocusOut.</summary>
         public static void Type(GObject obj, string text) {
             GTextInput input = obj as GTextInput;
             if (input == null) {
@@ -180,6 +180,7 @@ namespace FairyGUI {
             try {
                 input.text = text ?? string.Empty;
                 input.caretPosition = input.text.Length;
+                input.inputTextField.onSubmit.Call();
                 if (focus == input) {
                     focus = null;
                 }
@@ -201,7 +202,7 @@ namespace FairyGUI {
                 why = "it is not on the stage";
             } else {
                 for (GObject o = obj; o != null && !(o is GRoot); o = o.parent) {
-                    if (!o.visible) {
+                    if (!o.internalVisible) {
                         why = PathOf(o) + " is hidden";
                         break;
                     }

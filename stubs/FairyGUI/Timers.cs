@@ -297,7 +297,7 @@ namespace FairyGUI {
 
         private static void Collect(GComponent com, List<GObject> into) {
             foreach (GObject child in com.GetChildren()) {
-                if (!child.visible) {
+                if (!child.internalVisible) {
                     continue;
                 }
                 into.Add(child);

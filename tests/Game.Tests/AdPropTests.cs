@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using EducationUI;
 using FairyGUI;
+using UnityEngine;
 using Xunit;
 
 [Collection("Game")]
@@ -85,6 +86,13 @@ public class AdPropTests {
         Assert.Null(StageDriver.Find("SpeedupWindow"));
         Assert.Equal(Data.speedupConfig.notAd.extra, Data.multipleSpeed);
         Assert.Equal(1, prop.status.selectedIndex);
+        // A blade shears at the boosted wool time too.
+        var blade = new BuoyUnit(EducationNode.Instance.unitMgr, Data.buoyDatas[0], BuoyNode.CreateInstance());
+        blade.start(Vector2.zero);
+        double gold = Data.getRealGold;
+        blade.update((float)(Data.fishData.speed / Data.multipleSpeed / blade.data.speed * 1.01));
+        Assert.Equal(gold + Data.fishData.output * Data.multipleOutput, Data.getRealGold, 6);
+        blade.stop();
 
         End(Data.multipleSpeedupData);
         Assert.Equal(1, Data.multipleSpeed);

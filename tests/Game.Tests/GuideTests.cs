@@ -28,18 +28,14 @@ public class GuideTests {
             Layer, "wait 2", "show",       // its last step
             Layer, "wait 2", "show",       // guide 3: completes once the settings window is up
             Setting, "wait 2", "show",     // then when it is hidden
-            Close, "wait 2", "show",       // guide 4: completes when the settings window shows
-            Setting, "wait 2", "show",     // then when it is hidden
             Close, "wait 2", "show",       // guide 5: any touch ends it, two runs complete it
             Layer, "wait 2", "show",
             Layer, "wait 2", "show", "quit");
         Assert.Equal(new[] {
-            "Welcome to My Farm! Swipe across a sheep to shear it.",
+            "Welcome to My Farm! Tap to go on.",
             "Wool turns into gold, shown here. Spend it in the menu below.",
             "Let's look at the settings.",
-            "Here you change the language, music, sound and your farm's name. Close the window to go on.",
-            "Open the settings once more to give your farm a name.",
-            "Type a name for your farm, then close the window.",
+            "Here you change the language, music and sound. Close the window to go on.",
             "Tap anywhere to go on shearing.",
             "Tap anywhere to go on shearing.",
             null,

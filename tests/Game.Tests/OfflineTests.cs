@@ -48,6 +48,9 @@ public class OfflineTests {
             Assert.Equal(Offline.originOfflineAddGold * Data.offlineRate, offered, 6);
 
             GameFixture.Frames(40);
+            if (button.StartsWith("mainNode")) {
+                Assert.EndsWith(" " + (offered * rate).toMPString(), ((GButton)GameFixture.Find(Window + button)).title);
+            }
             double gold = Data.getRealGold;
             StageDriver.Click(GameFixture.Find(Window + button));
             Assert.Equal(gold + offered * rate, Data.getRealGold, 6);

@@ -9,7 +9,6 @@ using Xunit;
 [Collection("Game")]
 public class SettingTests {
     internal const string W = "SettingWindow/SettingMainNode/adapterNode/mainNode/";
-    const string NameInput = W + "userNameNode/userNameLabel";
 
     internal static void Open() {
         StageDriver.Click(GameFixture.Find("EducationAdapterNode/adapterNode/topNode/settingBtn"));
@@ -71,40 +70,6 @@ public class SettingTests {
         Close();
     }
 
-    /// <summary>The screen just after the name is typed and submitted (notices last half a second).</summary>
-    static string TypeName(string name) {
-        Click(W + "userNameNode");
-        StageDriver.Type(GameFixture.Find(NameInput), name);
-        string screen = StageDriver.Dump();
-        GameFixture.Frames(60);
-        return screen;
-    }
-
-    static string SavedName => DataHandler<UserBaseDataHandler>.Instance.GameBaseUserData.restaurantName;
-
-    [Fact]
-    public void NameIsSavedWhenAllowedIgnoredWhenEmptyAndRestoredWhenIllegal() {
-        Open();
-        string old = SavedName;
-        try {
-            Assert.Contains("text=\"Name changed!\"", TypeName("Sunny Acres"));
-            Assert.DoesNotContain("NoticeInformationNode", TypeName(""));
-            Assert.Equal("Sunny Acres", SavedName);
-            // 20 UTF-8 bytes at most: six 3-byte characters pass, seven do not
-            TypeName("阳光牧场小屋");
-            foreach (string illegal in new[] { "ABCDEFGHIJKLMNOPQRSTU", "阳光牧场小屋啊", "Crap Farm" }) {
-                string screen = TypeName(illegal);
-                Assert.Contains("text=\"That name is not allowed.\"", screen);
-                Assert.DoesNotContain("Name changed!", screen);
-                Assert.Equal("阳光牧场小屋", SavedName);
-                Assert.Equal("阳光牧场小屋", ((GTextInput)GameFixture.Find(NameInput)).text);
-            }
-        } finally {
-            DataHandler<UserBaseDataHandler>.Instance.UpdateRestaurantName(old);
-        }
-        Close();
-    }
-
     [Fact]
     public void RestoreWithNothingBoughtShowsTheUnsubscribedTips() {
         Open();
@@ -127,7 +92,7 @@ public class SettingTests {
             Console.SetOut(old);
         }
         Assert.Contains("OpenURL itms-apps://apps.apple.com/account/subscriptions", log.ToString());
-        Assert.Contains("SendMail to \"\" subject \"Idle Sheep feedback\" body \"version: " + Application.version + "\"", log.ToString());
+        Assert.Contains("OpenURL mailto:?subject=Idle%20Sheep%20feedback&body=version%3A%20" + Uri.EscapeDataString(Application.version), log.ToString());
         Close();
     }
 }

@@ -12,12 +12,15 @@ public class UpgradeHostTests {
     public void LevelUpWindowPaysByEitherButtonAndTheLevelHoldsAcrossARestart() {
         string dir = HostRun.NewDataDir();
         string sheep = MainScreenHostTests.SwipeSheep;
-        string output = HostRun.Run(dir, "wait 6", sheep, "wait 5", sheep, "wait 5", sheep, "wait 5", sheep, "wait 1", "show",
+        string output = HostRun.Run(dir, "wait 6", "click " + Top + "levelUpBtn", "wait 1", sheep, "wait 5", sheep, "wait 5", sheep, "wait 5", sheep, "wait 1", "show",
             "click " + Top + "levelUpBtn", "wait 1", "show", "click " + Window + "doubleBtn", "wait 3", "show",
             sheep, "wait 5", sheep, "wait 1", "show", "click " + Top + "levelUpBtn", "wait 1", "click " + Window + "tripleBtn",
             "wait 2", "show", "quit");
         string[] s = MainScreenHostTests.Screens(output);
+        // The button shows only once the bar is full.
+        Assert.Contains("click on " + Top + "levelUpBtn ignored: " + Top + "levelUpBtn is hidden", output);
         // 4 × 600 gold gave 120 exp of the 100 needed.
+        Assert.Contains("levelUpBtn [Button]", s[0]);
         Assert.Contains("topNode [Component] ctrl:levelUpStatus=1", s[0]);
         Assert.Contains("expBarNode [ProgressBar] value=100/100", s[0]);
         Assert.Contains("node [Component] ctrl:status=lock", s[0]);
@@ -29,6 +32,7 @@ public class UpgradeHostTests {
         Assert.Contains("levelLabel [Text] text=\"Lv.2\"", s[2]);
         Assert.Contains("goldCountLabel [Text] text=\"4.90K\"", s[2]);
         Assert.Contains("topNode [Component] ctrl:levelUpStatus=0", s[2]);
+        Assert.DoesNotContain("levelUpBtn", s[2]);
         Assert.Contains("node [Component] ctrl:status=unlocking", s[2]);
         Assert.Contains("UnlockSystem speedup at level 2", output);
         // 2500 gold gave 77.5 exp at level 2, two swipes 37.2 more; the plain button pays 500 × 1.6.
@@ -101,26 +105,23 @@ public class UpgradeTests {
     public void BladeCellUnlocksTheNextBladeThenRaisesItsLevel() {
         List<BuoyData> shown = Data.showBuoyDatas;
         BuoyData blade = shown.Find(b => b.status == BuoyStatus.Unlocking);
-        if (blade == null) {
-            return;
-        }
+        Assert.NotNull(blade);
         int index = 3 + shown.IndexOf(blade), items = EducationNode.Instance.cellList.numItems;
         Data.addGold(blade.cost + 1);
         StageDriver.Click(Cell(index));
         GameFixture.Frames(1);
         Assert.Equal(BuoyStatus.Unlock, blade.status);
         List<BuoyData> all = DataHandler<BuoyDataHandler>.Instance.buoyDataList;
-        int next = all.IndexOf(blade) + 1;
-        if (next < all.Count) {
-            Assert.Equal(BuoyStatus.Unlocking, all[next].status);
-            Assert.Equal(items + 1, EducationNode.Instance.cellList.numItems);
-        }
+        Assert.Equal(BuoyStatus.Unlocking, all[all.IndexOf(blade) + 1].status);
+        Assert.Equal(items + 1, EducationNode.Instance.cellList.numItems);
         Assert.NotNull(EducationNode.Instance.worldNode.GetChild("buoy" + blade.id));
 
         Data.addGold(blade.cost + 1);
         StageDriver.Click(Cell(index));
         Assert.Equal(2, blade.level);
         Assert.Equal(blade.config.getSpeed(2), blade.speed);
+        // The first blade's next level costs 100 × 1.4².
+        Assert.Equal("196", Cell(index).node.priceLabel.text);
     }
 
     [Fact]
