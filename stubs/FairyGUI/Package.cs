@@ -184,8 +184,7 @@ namespace FairyGUI {
         internal static void BuildComponent(GComponent com, PackageItem pi) {
             XElement e = pi.xml;
             foreach (XElement c in e.Elements("controller")) {
-                string pages = (string)c.Attribute("pages") ?? string.Empty;
-                string[] names = pages.Length > 0 ? pages.Split(',').Select(s => s.Trim()).ToArray() : new string[0];
+                string[] names = ReadPages(c);
                 string sel = (string)c.Attribute("selected") ?? "0";
                 int index;
                 if (!int.TryParse(sel, NumberStyles.Integer, CultureInfo.InvariantCulture, out index)) {
@@ -198,7 +197,7 @@ namespace FairyGUI {
                 XElement gear = c.Element("gearDisplay");
                 if (gear != null) {
                     child.gearController = com.GetController((string)gear.Attribute("controller"));
-                    child.gearPages = ((string)gear.Attribute("pages") ?? string.Empty).Split(',').Select(s => s.Trim()).ToArray();
+                    child.gearPages = ReadPages(gear);
                 }
             }
             foreach (XElement t in e.Elements("transition")) {
@@ -293,6 +292,12 @@ namespace FairyGUI {
             }
             box.items = items.Select(i => (string)i.Attribute("title") ?? string.Empty).ToArray();
             box.values = items.Select(i => (string)i.Attribute("value") ?? string.Empty).ToArray();
+        }
+
+        /// <summary>The page names of a pages="a,b,..." attribute (none when it is missing or empty).</summary>
+        private static string[] ReadPages(XElement e) {
+            string pages = (string)e.Attribute("pages") ?? string.Empty;
+            return pages.Length > 0 ? pages.Split(',').Select(s => s.Trim()).ToArray() : new string[0];
         }
 
         private static float ReadFloat(XElement e, string attr, float def) {
