@@ -78,6 +78,7 @@ public class EducationData
 		Global.Instance.OnFocus += OnApplicationFocus;
 		
 		preloadEvent();
+		startEvent();
 		startUser();
 
 		startResource();
@@ -160,6 +161,7 @@ public class EducationData
 		stopFaceBook();
 		stopUser();
 		stopAdProp();
+		stopEvent();
 		
 		Global.Instance.OnFocus -= OnApplicationFocus;
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 public class EventData
 {
@@ -28,7 +29,7 @@ public class EventData
 		lastOfflineTime = DictionaryConvert.intValue(parameters, "lastOfflineTime", 0);
 		offlineDuration = DictionaryConvert.intValue(parameters, "offlineDuration", 0);
 		
-		config = configRoot.Events[id];
+		config = configRoot.Events.First(x => x.Id == id);
 		
 		updateValue();
 	}

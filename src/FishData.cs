@@ -72,16 +72,14 @@ public class FishData
     public bool isSpeedMaxLevel
     {
         get {
-            // Strictly greater, so the level may reach speedMaxLevel and one step beyond before
-            // this reports true.
-            return speedLevel > config.speedMaxLevel;
+            return speedLevel >= config.speedMaxLevel;
         }
     }
 
     public bool isOutputMaxLevel
     {
         get {
-            return outputLevel > config.outputMaxLevel;
+            return outputLevel >= config.outputMaxLevel;
         }
     }
     #endregion
@@ -128,8 +126,7 @@ public class FishData
     {
         this.updateOutputProperty();
         this.updateSpeedProperty();
-        // Exp follows the speed level, not the output level, and is only recomputed on reload, not
-        // in upgradeSpeed.
+        // Exp follows the speed level, not the output level, so upgradeSpeed recomputes it too.
         exp = this.config.getExp(this.speedLevel);
     }
 
@@ -159,6 +156,7 @@ public class FishData
     {
         this.speedLevel++;
         this.updateSpeedProperty();
+        exp = this.config.getExp(this.speedLevel);
     }
     #endregion
 

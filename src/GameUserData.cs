@@ -70,6 +70,7 @@ public class GameUserData : PlayerData, IReloadData
     {
         userLevel++;
         exp = 0;
+        _data["exp"] = exp;
         _data["level"] = userLevel;
     }
 

@@ -71,7 +71,7 @@ internal sealed class ResourceDataHandler : DataHandler<ResourceDataHandler>
             object userData = null;
             // Players missing a resource start from initData.main, or from a record holding only
             // the id.
-            if(userDictionary.TryGetValue(pair.Key, out userData))
+            if(userDictionary != null && userDictionary.TryGetValue(pair.Key, out userData))
             {
                 rData.ReloadData(ObjectConvert.toDictionary(userData));
             }

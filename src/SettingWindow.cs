@@ -86,11 +86,12 @@ public class SettingWindow : PopupWindow<SettingUI.SettingMainNode>
         mainNode.adapterNode.mainNode.userNameNode.userNameLabel.onFocusOut.Add(onFocusOutEvent);
 
         mainNode.adapterNode.mainNode.userNameNode.visible = false;
-        // The "android" page set just below always overrides this one, so the settings view ends
-        // on the "android" page.
+        // Each platform's settings page: "ios" on iOS, "android" elsewhere.
+#if UNITY_IOS
         mainNode.adapterNode.mainNode.status.selectedPage = "ios";
-        
+#else
         mainNode.adapterNode.mainNode.status.selectedPage = "android";
+#endif
     }
 
     private void ReloadNameView()

@@ -31,11 +31,13 @@ public class ShareScreenshotsBehaviour : MonoBehaviour {
             int height = tex.height;
             Texture2D ret = new Texture2D(width, height, TextureFormat.ARGB32, false);
 
+            RenderTexture previous = RenderTexture.active;
             RenderTexture.active = tex;
             ret.ReadPixels(new Rect(0, 0, width, height), 0, 0);
             ret.Apply();
 
             ret.ReadPixels(new Rect(0, 0, dObject.width, dObject.height), 0, 0);
+            RenderTexture.active = previous;
 
             // The callback takes ownership of the texture; when there is no callback, the texture
             // is destroyed here.

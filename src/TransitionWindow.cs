@@ -101,7 +101,7 @@ public class TransitionWindow : PopupWindow<TransitionNode>
     {
         _mainNode.bg.alpha = 1f;
 
-        FairyGUIAction.CreateSequence(this, true).Append(_mainNode.bg.DoTweenFade(1, 0.1f))
+        FairyGUIAction.CreateSequence(this, true).Append(_mainNode.bg.DoTweenFade(0, 0.1f))
             .AppendCallback(() => { CloseAndDispose(); });
     }
 

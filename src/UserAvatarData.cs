@@ -193,14 +193,14 @@ public class UserAvatarData
 
         if (_resultCallBack != null)
         {
-            // Exceptions from the callback are swallowed so that AutoDelete cleanup still runs.
+            // Exceptions from the callback are logged and go no further, so that AutoDelete cleanup still runs.
             try
             {
                 _resultCallBack(messages);
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                UnityEngine.Debug.LogException(e);
             }
         }
 
@@ -226,9 +226,9 @@ public class UserAvatarData
             {
                 _resultCallBack(messages);
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                UnityEngine.Debug.LogException(e);
             }
         }
 

@@ -804,7 +804,7 @@ namespace EducationUI
 			{
 				// The notice may already be detached when the animation ends; removal happens only
 				// while both display objects still exist.
-				if (node.parent.displayObject != null && node.displayObject != null)
+				if (node.parent != null && node.parent.displayObject != null && node.displayObject != null)
 				{
 					GRoot.inst.RemoveChild(node, true);
 				}

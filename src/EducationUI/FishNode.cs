@@ -94,7 +94,8 @@ namespace EducationUI
         public override void Dispose()
         {
             dropAni.onPlayEnd.Remove(onDropPlayEndEvent);
-            growAni2.onPlayEnd.Add(onGrowPlayEndEvent);
+            growAni2.onPlayEnd.Remove(onGrowPlayEndEvent);
+            base.Dispose();
         }
 
         /// <summary>

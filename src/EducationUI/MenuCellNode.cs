@@ -246,6 +246,7 @@ namespace EducationUI
                     node.status.selectedPage = "maxLevel";
                 } else if (_buoyData.status == 1)
                 {
+                    touchable = false;
                     node.status.selectedPage = "lock";
                 }
                 else

@@ -162,9 +162,9 @@ namespace EducationUI
             if (addGoldShow == true)
             {
                 // Once gourmetStayDelay drops below zero, a one-shot timer ends the prop 2 seconds
-                // later.
+                // later; it is added once, so the next ticks do not restart its delay.
                 float time = mainData.addGoldUIData.gourmetStayDelay;
-                if (time < 0)
+                if (time < 0 && !Timers.inst.Exists(addGoldLeaveAni))
                 {
                     Timers.inst.Add(2, 1, addGoldLeaveAni);
                 }

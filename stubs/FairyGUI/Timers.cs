@@ -70,6 +70,11 @@ namespace FairyGUI {
             }
         }
 
+        public bool Exists(TimerCallback callback) {
+            Entry t = Find(_items, callback);
+            return (t != null && !t.deleted) || Find(_toAdd, callback) != null;
+        }
+
         private static Entry Find(List<Entry> list, TimerCallback callback) {
             foreach (Entry e in list) {
                 if (e.callback.Equals(callback)) {

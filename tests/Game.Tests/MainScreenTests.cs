@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using EducationUI;
+using FairyGUI;
 using Xunit;
 
 public class MainScreenHostTests {
@@ -54,5 +55,14 @@ public class MainScreenTests {
         double before = data.getRealGold;
         GameFixture.Frames(600);
         Assert.InRange(data.getRealGold - before, perSecond * 10 - oneShearEach, perSecond * 10 + oneShearEach);
+    }
+
+    [Fact]
+    public void ADisposedSheepLeavesTheStage() {
+        FishNode node = FishNode.CreateInstance(EducationNode.Instance.mainData.fishUIData);
+        GRoot.inst.AddChild(node);
+        node.Dispose();
+        Assert.True(node.isDisposed);
+        Assert.Null(node.parent);
     }
 }

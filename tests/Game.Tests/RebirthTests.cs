@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EducationUI;
 using FairyGUI;
 using Xunit;
@@ -31,6 +32,7 @@ public class RebirthTests {
         Assert.Null(StageDriver.Find("TransitionWindow"));
         Assert.Equal("event1", Common.StringFromUserDefaults(SettingManager.CurrentSceneNameKey));
         Assert.Same(next, Data.currentEventData);
+        Assert.Same(next, Data.getEventUIData(next.id).eventData);
         Assert.Equal(2, next.status);
         Assert.True(main.lastOfflineTime > 0);
         Assert.Equal("event1", Page("", "eventStatus"));
@@ -53,6 +55,16 @@ public class RebirthTests {
             StageDriver.Click(offline);
             GameFixture.Frames(60);
         }
+    }
+
+    [Fact]
+    public void ASavedAreaTakesTheConfigOfItsOwnId() {
+        var root = new EventConfigRoot();
+        root.Events.Add(new EventConfig { Id = 0, Key = "main" });
+        root.Events.Add(new EventConfig { Id = 2, Key = "event2" });
+        var saved = new EventData();
+        saved.reloadData(new Dictionary<string, object> { { "id", 2 } }, root);
+        Assert.Equal("event2", saved.config.Key);
     }
 
     [Fact]

@@ -63,6 +63,7 @@ public class UpgradeTests {
         double cost = Data.fishData.speedCost, gold = Data.getRealGold;
         StageDriver.Click(Cell(1));
         Assert.Equal(speedLevel + 1, Data.fishData.speedLevel);
+        Assert.Equal(Data.fishConfig.getExp(speedLevel + 1), Data.fishData.exp);
         Assert.Equal(gold - cost, Data.getRealGold, 6);
         Assert.Equal("Lv:" + (speedLevel + 1), Cell(1).node.levelLabel.text);
         Assert.Equal(Data.fishData.speedCost.toMPString(), Cell(1).node.priceLabel.text);
@@ -82,9 +83,9 @@ public class UpgradeTests {
     }
 
     [Fact]
-    public void CellsPastTheMaxShowMaxAndALockBladeShowsLock() {
+    public void CellsAtTheMaxShowMaxAndALockBladeShowsLockAndCannotBeTouched() {
         var fish = new FishData();
-        fish.reloadData(new Dictionary<string, object> { { "speedLevel", 21 }, { "outputLevel", 50 } }, Data.fishConfig);
+        fish.reloadData(new Dictionary<string, object> { { "speedLevel", 20 }, { "outputLevel", 50 } }, Data.fishConfig);
         var lockBlade = new BuoyData();
         lockBlade.reloadDataByConfig(DataHandler<BuoyDataHandler>.Instance.buoyDataList[1].config);
         MenuCellNode speed = MenuCellNode.CreateInstance(), output = MenuCellNode.CreateInstance(), blade = MenuCellNode.CreateInstance();
@@ -94,8 +95,10 @@ public class UpgradeTests {
         Assert.Equal("maxLevel", speed.node.status.selectedPage);
         Assert.Equal("MAX", speed.node.levelLabel.text);
         Assert.False(speed.touchable);
-        Assert.Equal("Lv:50", output.node.levelLabel.text);
+        Assert.Equal("MAX", output.node.levelLabel.text);
+        Assert.False(output.touchable);
         Assert.Equal("lock", blade.node.status.selectedPage);
+        Assert.False(blade.touchable);
         speed.Dispose();
         output.Dispose();
         blade.Dispose();
@@ -122,6 +125,15 @@ public class UpgradeTests {
         Assert.Equal(blade.config.getSpeed(2), blade.speed);
         // The first blade's next level costs 100 × 1.4².
         Assert.Equal("196", Cell(index).node.priceLabel.text);
+    }
+
+    [Fact]
+    public void ALevelUpKeepsTheExpAtZeroWhenLaterDataHasNoExp() {
+        var user = new GameUserData();
+        user.ReloadData(new Dictionary<string, object> { { "level", 1 }, { "exp", 120.0 } });
+        user.addLevel();
+        user.ReloadData(new Dictionary<string, object> { { "level", 2 } });
+        Assert.Equal(0, user.exp);
     }
 
     [Fact]
