@@ -126,7 +126,7 @@ public class FishData
     {
         this.updateOutputProperty();
         this.updateSpeedProperty();
-        // Exp follows the speed level, not the output level, so upgradeSpeed recomputes it too.
+        // Exp follows the speed level, not the output level, so upgradeSpeed refreshes it here too.
         exp = this.config.getExp(this.speedLevel);
     }
 
@@ -155,8 +155,7 @@ public class FishData
     public void upgradeSpeed()
     {
         this.speedLevel++;
-        this.updateSpeedProperty();
-        exp = this.config.getExp(this.speedLevel);
+        this.updateProperty();
     }
     #endregion
 

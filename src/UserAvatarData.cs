@@ -193,7 +193,8 @@ public class UserAvatarData
 
         if (_resultCallBack != null)
         {
-            // Exceptions from the callback are logged and go no further, so that AutoDelete cleanup still runs.
+            // Exceptions from the callback are logged and go no further, so that AutoDelete cleanup
+            // still runs.
             try
             {
                 _resultCallBack(messages);
